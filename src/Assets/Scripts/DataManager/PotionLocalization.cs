@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PotionLocalization
+{
+    public string potionInfo;
+    public SystemLanguage language;
+}

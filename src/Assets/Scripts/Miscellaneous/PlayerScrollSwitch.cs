@@ -1,0 +1,107 @@
+using UnityEngine;
+
+public class PlayerScrollSwitch : MonoBehaviour
+{
+    //记录该组件下的所有角色
+    public Players[] players;
+    public GameObject lockText;
+    public ScrollInfos thisInfos = new ScrollInfos();
+
+    void Awake()
+    {
+        //初始化角色信息
+        players = GetComponentsInChildren<Players>();
+    }
+
+	void OnEnable()
+	{
+        //响应ScrollView委托
+        ScrollViewManager._scrollFinished += Handle_scrollFinished;
+
+        ScrollViewManager._scrollStart += Handle_scrollStart;
+
+        //响应PlayerSet委托
+        MenuManager._playerSet += Handle_playerSet;
+	}
+
+    void Handle_playerSet(bool isOpen)
+    {
+        //每当PlayerSet打开时，立刻放置选择的预设在屏幕中间
+        if (thisInfos.name != string.Empty)
+        {
+            ScrollViewManager.OnScrollFinished(thisInfos);
+        }  
+    }
+
+    void Handle_scrollStart()
+    {
+        lockText.transform.localScale = Vector3.zero;
+    }
+
+	/// <summary>
+    /// 确认位置选中后执行的方法
+	/// </summary>
+	/// <param name="infos">Infos.</param>
+	void Handle_scrollFinished (ScrollInfos infos)
+	{
+        //记录信息
+        thisInfos = infos;
+
+        foreach (Players player in players)
+        {
+            //改变滑动图片的颜色和是否解锁状态
+            //初始化颜色数值为1
+
+			float thisFloat = 1.0f;
+
+            //根据范围颜色改变为0.5
+            if (player.gameObject.name != infos.name)
+            {
+                thisFloat = 0.5f;
+
+                //重新显示颜色变灰
+                player.ani.skeleton.R = thisFloat;
+                player.ani.skeleton.G = thisFloat;
+                player.ani.skeleton.B = thisFloat;
+            }
+            else
+            {
+                MenuManager.OnPlayerSwitch(player, player.GetComponent<CharacterLocalization>());
+
+                //切换角色改变背包Slot Type
+                InvertroyManager.SetCharacter(player.character);
+
+                //是否解锁――加载Players的Boolean变量
+                if (player.player.IsUnlock() == false)
+                {
+                    thisFloat = 0.5f;
+
+                    lockText.transform.localScale = Vector3.one;
+
+                    //重新显示颜色变灰
+                    player.ani.skeleton.R = thisFloat;
+                    player.ani.skeleton.G = thisFloat;
+                    player.ani.skeleton.B = thisFloat;
+                }
+                else
+                {
+                    lockText.transform.localScale = Vector3.zero;
+
+                    //取消变灰
+                    player.ani.skeleton.R = thisFloat;
+                    player.ani.skeleton.G = thisFloat;
+                    player.ani.skeleton.B = thisFloat;
+                }
+            }
+        }
+	}
+	private void OnDisable()
+	{
+        //注销委托
+        ScrollViewManager._scrollFinished -= Handle_scrollFinished;
+
+        ScrollViewManager._scrollStart -= Handle_scrollStart;
+
+        MenuManager._playerSet -= Handle_playerSet;
+	}
+}

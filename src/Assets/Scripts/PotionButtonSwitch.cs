@@ -1,0 +1,98 @@
+using UnityEngine;
+using HolovilleGames;
+using Holoville.HOTween;
+using UnityEngine.UI;
+using Assets.Scripts;
+using Holoville.HOTween.Core;
+
+/// <summary>
+/// 药剂按钮的切换
+/// </summary>
+public class PotionButtonSwitch : MonoBehaviour {
+	
+	Vector3 startPos;
+	bool isAudoFight;
+	bool isPlayerTrun;
+	Image image;
+	Button thisButton;
+
+	void Awake()
+	{
+		image = GetComponent<Image> ();
+		thisButton = GetComponent<Button> ();
+
+		if (Manager.TargetLevel == 0) {
+			HideButton ();
+		}
+	}
+
+	void Start () {
+		startPos = transform.position;
+
+		if (Manager.levelInfo.levelType == LevelInfos.LevelType.Arena) {
+			HideButton();
+		}
+	}
+	
+
+	void OnEnable()
+	{
+		Manager.Level._enemyTrun+= Handle_enemyTrun;
+		Manager.Level._playerTrun+=Handle_playerTrun;
+		Manager.Level._autoFight+=Handle_autoFight;
+	}
+
+	void Handle_autoFight (bool isAuto)
+	{
+		isAudoFight = isAuto;
+		
+		if (isAuto) {
+			HideButton();
+		} else {
+			if(isPlayerTrun)
+			{
+				ShowButton();
+			}
+		}
+	}
+	
+	void Handle_playerTrun ()
+	{
+		
+		if (!isAudoFight && startPos.x!=0) {
+			ShowButton ();
+		}
+		isPlayerTrun = true;
+		
+	}
+	
+	void Handle_enemyTrun ()
+	{
+		if (!isAudoFight) {
+			HideButton ();
+		}
+		isPlayerTrun = false;
+	}
+
+	void ShowButton()
+	{
+		if (Manager.levelInfo.levelType != LevelInfos.LevelType.Arena) {
+			image.color = Color.white;
+			thisButton.enabled = true;
+		}
+		
+	}
+	
+	void HideButton()
+	{
+		image.color = new Color (1, 1, 1, 0.5f);
+		thisButton.enabled = false;
+	}
+
+	void OnDisable()
+	{
+		Manager.Level._enemyTrun-= Handle_enemyTrun;
+		Manager.Level._playerTrun-=Handle_playerTrun;
+		Manager.Level._autoFight-=Handle_autoFight;
+	}
+}
