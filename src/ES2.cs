@@ -10,7 +10,8 @@ public enum AttackEffectType
     OrcJianSky,
     IceMagic,
     PotionBall,
-    TreemanJian
+    TreemanJian,
+    SlashHit
 }
 public enum BuffType
 {
@@ -77,7 +78,7 @@ public enum SkillType
 
 public enum victroyType
 {
-    none, autoPickItem, moveToPos, exp
+    none, autoPickItem, moveToPos, exp, victroy
 }
 public enum PlayerAniType
 {

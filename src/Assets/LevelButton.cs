@@ -50,7 +50,7 @@ public class LevelButton : MonoBehaviour {
     {
         if (infos.IsClear())
         {
-            if (infos.levelType == LevelInfos.LevelType.None)
+            if (infos.levelType == LevelInfos.LevelType.Normal)
             {
                 SlashTools.SetSprite(buttonSprite, "LevelClear");
             }
@@ -72,7 +72,7 @@ public class LevelButton : MonoBehaviour {
                 bool isLastLevelClear = lastLevel.GetComponent<LevelButton>().infos.IsClear();
                 if (isLastLevelClear)
                 {
-                    if (infos.levelType == LevelInfos.LevelType.None)
+                    if (infos.levelType == LevelInfos.LevelType.Normal)
                     {
                         SlashTools.SetSprite(buttonSprite, "LevelActivate");
                     }
@@ -104,7 +104,7 @@ public class LevelButton : MonoBehaviour {
             {
                 GetComponentInParent<StageManager>().SpawnActivateTip(transform.position);
 
-                if (infos.levelType == LevelInfos.LevelType.None)
+                if (infos.levelType == LevelInfos.LevelType.Normal)
                 {
                     SlashTools.SetSprite(buttonSprite, "LevelActivate");
                 }

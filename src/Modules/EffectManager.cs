@@ -18,7 +18,7 @@ public class EffectManager : MonoBehaviour
         var hurtText = Instantiate(enemyHurtText.gameObject, pos, Quaternion.identity) as GameObject;
         hurtText.GetComponent<HurtText>().SetHurtText(hit, pos);
 
-        if (hit.type != DamageType.e_attack)
+        if (hit.type != HitType.attack)
         {
             SpawnEffect(EffectsType.SmallHeal, pos);
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Cyretro;
 using Spine;
 public class Players : MonoBehaviour
 {
@@ -283,7 +282,7 @@ public class Players : MonoBehaviour
         {
             effects.SpawnHitEffect(hit.effectType, targetPos());
         }
-        if (hit.type == HitType.physics)
+        if (hit.type == HitType.attack)
         {
             if (player.hp <= 0)
             {

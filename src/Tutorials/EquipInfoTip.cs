@@ -13,7 +13,7 @@ public class EquipInfoTip : MonoBehaviour
 
     void Handle_disableTip(MouseType type)
     {
-        if (type == MouseType.click)
+        if (type == MouseType.mouseDown)
         {
             gameObject.SetActive(false);
         }

@@ -1,8 +1,6 @@
 using UnityEngine;
-using HolovilleGames;
 using Holoville.HOTween;
 using UnityEngine.UI;
-using Assets.Scripts;
 using Holoville.HOTween.Core;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using HolovilleGames;
 
 public class PotionPartSwitch : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HolovilleGames;
 using Holoville.HOTween;
 using UnityEngine.UI;
 

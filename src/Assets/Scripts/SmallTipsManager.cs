@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum SmallTipType{
-	PotionCount
-}
-
-
 public class SmallTipsManager : MonoBehaviour {
 
 	public delegate void ShowSmallTipType(SmallTipType tipType);

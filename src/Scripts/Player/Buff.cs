@@ -1,5 +1,5 @@
 using UnityEngine;
-using Manager;
+using static Manager;
 using Holoville.HOTween;
 public class Buffs : MonoBehaviour {
 	public BuffType type;

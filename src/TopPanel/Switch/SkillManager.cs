@@ -1,7 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using UnityEngine.UI;
-using Cyretro;
 public class SkillManager : MonoBehaviour {
     Characters myCharacter;
     Vector3 startPos;

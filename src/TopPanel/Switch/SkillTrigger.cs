@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cyretro;
 using Holoville.HOTween;
 public class SkillTrigger : MonoBehaviour {
 

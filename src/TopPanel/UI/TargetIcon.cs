@@ -1,7 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
-using Cyretro;
 public class TargetIcon : MonoBehaviour {
     static tk2dSlicedSprite sprite;
     static Transform targetIcon;

@@ -248,7 +248,7 @@ public class Enemys : MonoBehaviour {
         enemyManager.OnEnemyFight();
 
         if(enemyManager.enemyActivates.Count == 0) {
-            if(PetsManager.GetTargetPet() == PetsManager.ActionPet.None) {
+            if(PetsManager.GetTargetPet() == PetsType.None) {
                 Manager.Level.OnPlayerTrun();
             }
             else {

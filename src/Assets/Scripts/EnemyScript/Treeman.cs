@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Spine;
 using Holoville.HOTween;
-using AssemblyCSharp;
-using Bmob;
 
 public class Treeman : Enemys {
 	public Treeman.type _type;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Spine;
 using Holoville.HOTween;
-using AssemblyCSharp;
-using Bmob;
 
 public class WaterElemental : Enemys {
 	public WaterElemental.type _type;

@@ -44,7 +44,7 @@ public class BigTreeman : Enemys
                 }
                 Debug.Log(e.Int);
                 effects.SpawnEffect(EffectsType.GroundHit, BottomPos());
-                attackTargets = GetAttackPlayer();
+                attackTargets = GetAttackPlayer(false);
                 EnemyAttack(GetDanmage(rate, HitEffectType.slash));
                 CameraManager.CameraNosieBig();
                 AudioManager.OnAudioPlay("GroundHit", 1, 1.5f);

@@ -73,7 +73,7 @@ public class EnemyManager : MonoBehaviour
         if(enemyActivates.Count > 0) {
             OnEnemyFight();
         }
-        else if (PetsManager.GetTargetPet() == PetsManager.PetType.Null)
+        else if (PetsManager.GetTargetPet() == PetsType.None)
             Manager.Level.OnPlayerTrun();
         else
             PetsManager.OnPetTurn();

@@ -349,7 +349,7 @@ public class UpgradeGroup : MonoBehaviour
         upgradeInfos.text = nextstar;
         gearInfos.text = addstar;
 
-        if (equip.colorType == EquipColorType.White)
+        if (equip.colorType == EquipColorType.None)
             gearNameText.color = nameColors[0];
         if (equip.colorType == EquipColorType.Green)
             gearNameText.color = nameColors[1];

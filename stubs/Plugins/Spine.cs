@@ -1,0 +1,172 @@
+// Stand-in for Spine 2.x (spine-unity's SkeletonRenderer/SkeletonAnimation and the runtime types that src/ names).
+// No animation data exists, so each animation plays for a fixed short time: Start when it begins, one Event named
+// after the animation at its middle, Complete at its end (each loop), End when it is replaced or ends, then the
+// queued AddAnimation. AnimationState.ToString() gives the current animations' names, Event.ToString() the event's.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Spine
+{
+    public class Skin { public string name; }
+    public class Attachment { public string name; }
+    public class RegionAttachment : Attachment { }
+    public class MeshAttachment : Attachment { }
+    public class SkinnedMeshAttachment : Attachment { }
+    public class BoundingBoxAttachment : Attachment { }
+    public class AtlasPage { public string name; }
+
+    public class Event
+    {
+        readonly string name;
+        public int Int;
+        public float Float;
+        public string String;
+        internal Event(string name) { this.name = name; }
+        public override string ToString() { return name; }
+    }
+
+    public class Skeleton
+    {
+        public float R = 1, G = 1, B = 1, A = 1;
+        public bool FlipX, FlipY;
+        public Skin Skin { get; private set; }
+        /// <summary>Attachment name by slot, as SetAttachment left them.</summary>
+        public readonly Dictionary<string, string> attachments = new Dictionary<string, string>();
+        public void SetSkin(string skinName) { Skin = new Skin { name = skinName }; }
+        public void SetAttachment(string slotName, string attachmentName) { attachments[slotName] = attachmentName; }
+    }
+
+    public class TrackEntry
+    {
+        internal string name;
+        internal bool loop, ended;
+        internal float delay, time, startAt;
+        public string Animation { get { return name; } }
+        public bool Loop { get { return loop; } }
+        public override string ToString() { return name; }
+    }
+
+    public class AnimationState
+    {
+        /// <summary>How long each animation lasts, in seconds (there is no animation data).</summary>
+        public const float Duration = 0.5f;
+
+        public delegate void StartEndDelegate(AnimationState state, int trackIndex);
+        public delegate void EventDelegate(AnimationState state, int trackIndex, Event e);
+        public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
+
+        public event StartEndDelegate Start, End;
+        public event EventDelegate Event;
+        public event CompleteDelegate Complete;
+
+        public float timeScale = 1;
+        readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
+        readonly Dictionary<int, List<TrackEntry>> queue = new Dictionary<int, List<TrackEntry>>();
+
+        public TrackEntry GetCurrent(int trackIndex)
+        {
+            TrackEntry e;
+            return current.TryGetValue(trackIndex, out e) ? e : null;
+        }
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            Queue(trackIndex).Clear();
+            var entry = new TrackEntry { name = animationName, loop = loop };
+            SetCurrent(trackIndex, entry);
+            return entry;
+        }
+
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            var q = Queue(trackIndex);
+            var entry = new TrackEntry { name = animationName, loop = loop, delay = delay };
+            var last = q.Count > 0 ? q[q.Count - 1] : GetCurrent(trackIndex);
+            if (last == null) { SetCurrent(trackIndex, entry); return entry; }
+            entry.startAt = delay > 0 ? delay : Duration + delay;
+            q.Add(entry);
+            return entry;
+        }
+
+        public void ClearTrack(int trackIndex)
+        {
+            Queue(trackIndex).Clear();
+            var old = GetCurrent(trackIndex);
+            if (old != null && !old.ended) { old.ended = true; if (End != null) End(this, trackIndex); }
+            current.Remove(trackIndex);
+        }
+
+        List<TrackEntry> Queue(int trackIndex)
+        {
+            List<TrackEntry> q;
+            if (!queue.TryGetValue(trackIndex, out q)) queue[trackIndex] = q = new List<TrackEntry>();
+            return q;
+        }
+
+        void SetCurrent(int trackIndex, TrackEntry entry)
+        {
+            var old = GetCurrent(trackIndex);
+            if (old != null && !old.ended) { old.ended = true; if (End != null) End(this, trackIndex); }
+            current[trackIndex] = entry;
+            if (Start != null) Start(this, trackIndex);
+        }
+
+        /// <summary>Advances every track by dt seconds, raising the animations' callbacks on the way.</summary>
+        public void Update(float dt)
+        {
+            foreach (int track in current.Keys.ToList())
+            {
+                var entry = GetCurrent(track);
+                if (entry == null) continue;
+                float before = entry.time;
+                entry.time += dt * timeScale;
+                for (int loop = 0; loop * Duration <= entry.time && GetCurrent(track) == entry; loop++)
+                {
+                    if (loop > 0 && !entry.loop) break;
+                    float mid = loop * Duration + Duration / 2, end = (loop + 1) * Duration;
+                    if (before < mid && entry.time >= mid && Event != null) Event(this, track, new Event(entry.name));
+                    if (GetCurrent(track) != entry) break;
+                    if (before < end && entry.time >= end)
+                    {
+                        if (Complete != null) Complete(this, track, loop + 1);
+                        if (!entry.loop && Queue(track).Count == 0 && !entry.ended && GetCurrent(track) == entry)
+                        {
+                            entry.ended = true;
+                            if (End != null) End(this, track);
+                        }
+                    }
+                }
+                var q = Queue(track);
+                if (GetCurrent(track) == entry && q.Count > 0 && entry.time >= q[0].startAt)
+                {
+                    var next = q[0];
+                    q.RemoveAt(0);
+                    next.time = entry.time - next.startAt;
+                    SetCurrent(track, next);
+                }
+            }
+        }
+
+        /// <summary>The current animations' names, tracks joined by ", ".</summary>
+        public override string ToString()
+        {
+            return string.Join(", ", current.OrderBy(c => c.Key).Select(c => c.Value.name));
+        }
+    }
+}
+
+public class SkeletonRenderer : MonoBehaviour
+{
+    [System.NonSerialized] Spine.Skeleton m_skeleton;
+    public Spine.Skeleton skeleton { get { return m_skeleton ?? (m_skeleton = new Spine.Skeleton()); } }
+}
+
+public class SkeletonAnimation : SkeletonRenderer
+{
+    public float timeScale = 1;
+    [System.NonSerialized] Spine.AnimationState m_state;
+    public Spine.AnimationState state { get { return m_state ?? (m_state = new Spine.AnimationState()); } }
+
+    void Update() { state.Update(Time.deltaTime * timeScale); }
+}
