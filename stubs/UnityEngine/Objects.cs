@@ -95,6 +95,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_go = this;
+            Cloner.InitSerialized(c, type, 0);
             if (c is Transform)
             {
                 var old = transform;
@@ -437,6 +438,34 @@ namespace UnityEngine
 
         static readonly object Skip = new object();
 
+        static object New(Type type)
+        {
+            return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+        }
+
+        /// <summary>As the engine's serializer: a new script's serialized strings, lists, arrays and plain
+        /// serializable objects are empty, not null.</summary>
+        internal static void InitSerialized(object target, Type type, int depth)
+        {
+            for (var t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(f) || f.GetValue(target) != null) continue;
+                    var ft = f.FieldType;
+                    object value = null;
+                    if (ft == typeof(string)) value = "";
+                    else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                    else if (depth < 5 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft))
+                    {
+                        value = New(ft);
+                        InitSerialized(value, ft, depth + 1);
+                    }
+                    if (value != null) f.SetValue(target, value);
+                }
+        }
+
         static object Item(object v, Dictionary<Object, Object> map, int depth)
         {
             var c = Copy(v, map, depth + 1);
@@ -464,7 +493,7 @@ namespace UnityEngine
                 return list;
             }
             if (!type.IsSerializable || v is Delegate) return Skip;
-            var copy = Activator.CreateInstance(type, true);
+            var copy = New(type);
             CopyFields(v, copy, type, map);
             return copy;
         }

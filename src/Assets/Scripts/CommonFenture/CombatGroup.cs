@@ -11,6 +11,7 @@ public class CombatGroup : MonoBehaviour
     void OnEnable()
     {
         CombatPowerManager._refreshCombatPower += Handle_refreshCombatPower;
+        MenuManager._playerSelector += Handle_playerSelector;
     }
 
     void Handle_playerSelector(bool isOpen)

@@ -65,7 +65,7 @@ public class EnemyCreartor : MonoBehaviour
 
         EnemyCreartor floorEnemyCreartor = GetComponentInChildren<EnemyCreartor>();
 
-        for (int i = 0; i < floorEnemyCreartor.floorSet[0].enemys.Count; i++)
+        for (int i = 0; i < floorEnemyCreartor.floorSet[floor].enemys.Count; i++)
         {
             GameObject enemy = floorSet[floor].enemys[i];
             if (enemy)
@@ -74,7 +74,7 @@ public class EnemyCreartor : MonoBehaviour
                 instans.transform.SetParent(rect[i].transform);
                 enemyManager.GetComponent<EnemyManager>().enemys.Add(instans.gameObject);
             }
-            if (i == floorEnemyCreartor.floorSet[0].enemys.Count-1)
+            if (i == floorEnemyCreartor.floorSet[floor].enemys.Count-1)
             {
                 Manager.Level.OnSpawnEnemyComplate();
             }

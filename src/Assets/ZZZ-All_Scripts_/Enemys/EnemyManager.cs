@@ -151,8 +151,8 @@ public class EnemyManager : MonoBehaviour
             }
             else
             {
-                enemys.Remove(_enemy.gameObject);
-                enemyActivates.Remove(_enemy.gameObject);
+                enemys.Remove(enemyActivates[0]);
+                enemyActivates.Remove(enemyActivates[0]);
             }
         }
     }

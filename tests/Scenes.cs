@@ -1,0 +1,121 @@
+// The objects of the game's scenes and prefabs, made as the scenes and the Resources folder hold them,
+// with only what the scripts on each job's path read.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Scenes
+{
+    /// <summary>A hero as his prefab holds him: the hero script on a collider, his Spine child, bars and effects.</summary>
+    public static T Hero<T>(this GameObject parent, Characters character, string name = null) where T : Players
+    {
+        var go = parent == null ? Engine.Prefab(name ?? character.ToString()) : parent.Child(name ?? character.ToString());
+        go.tag = "Player";
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<CharacterLocalization>();
+        var group = go.Child("SwitchGroup");
+        group.Child("Shadow");
+        group.Add<ParticleSystem>("TargetGreen");
+        var hp = group.Add<HpSlider>("HpSlider");
+        hp.front1 = hp.gameObject.Image("Front");
+        hp.middle1 = hp.gameObject.Image("Middle");
+        group.Add<SpSlider>("SpSlider").front1 = group.Image("SpFront");
+        var exp = group.Add<ExpSlider>("ExpSlider");
+        exp.lvText = exp.gameObject.Add<Text>("Lv");
+        exp.slider = exp.gameObject.Image("Exp");
+        group.Add<SpriteRenderer>("ActivateGlow").gameObject.AddComponent<ActivateAni>();
+        go.Child("Effects").Add<ParticleSystem>("AddBuffEffect");
+        go.Add<SkeletonAnimation>("Spine");
+        var hero = go.AddComponent<T>();
+        hero.character = character;
+        hero.baseStr = hero.baseAgi = hero.baseMag = 10;
+        hero.baseSta = 40;
+        var w = hero as warrior;
+        if (w != null)
+        {
+            w.skill01Effect = go.Add<ParticleSystem>("Skill01Effect");
+            w.skill03Effect = go.Add<ParticleSystem>("Skill03Effect");
+        }
+        return hero;
+    }
+
+    /// <summary>An enemy prefab: the enemy script on a collider tagged "Enemy", with Spine, HP and SP bars.</summary>
+    public static T Enemy<T>(string name, int hp, Vector2 danmage) where T : Enemys
+    {
+        var go = Engine.Prefab(name);
+        go.tag = "Enemy";
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<CharacterLocalization>();
+        var group = go.Child("SwitchGroup");
+        var slider = group.Add<HpSlider>("HpSlider");
+        slider.front1 = slider.gameObject.Image("Front");
+        slider.middle1 = slider.gameObject.Image("Middle");
+        group.Add<SpSlider>("SpSlider").front1 = group.Image("SpFront");
+        go.Add<SkeletonAnimation>("Spine");
+        var enemy = go.AddComponent<T>();
+        enemy.hp = hp;
+        enemy.danmage = danmage;
+        enemy.coinsDropTimes = 3;
+        return enemy;
+    }
+
+    /// <summary>The Level scene's managers: camera, effects, heroes' and enemies' managers, the target arrow,
+    /// the team slots (one a hero) and the enemy floors of level 0.</summary>
+    public static GameObject Level(params List<GameObject>[] floors)
+    {
+        var scene = Host.Scene("Level");
+        var camera = scene.Add<Camera>("Main Camera");
+        camera.tag = "MainCamera";
+
+        var effects = scene.Add<EffectManager>("EffectManager");
+        var hurt = Engine.Prefab("HurtText");
+        hurt.AddComponent<HurtText>();
+        effects.enemyHurtText = hurt.AddComponent<tk2dTextMesh>();
+        var expText = Engine.Prefab("ExpText");
+        expText.Add<SpriteRenderer>("Ground");
+        effects.expText = effects.apText = expText.AddComponent<tk2dTextMesh>();
+        var buff = Engine.Prefab("Buff");
+        buff.AddComponent<Buffs>().shield = buff.Add<ParticleSystem>("Shield");
+        effects.buff = buff;
+
+        scene.Add<PlayerManager>("PlayerManager");
+        scene.Add<TargetIcon>("TargetIcon").gameObject.Add<tk2dSlicedSprite>("Arrow");
+
+        var manager = scene.Add<EnemyManager>("EnemyManager");
+        var level = manager.gameObject.Child("Level0");
+        level.SetActive(false);
+        level.Child("Pos0").transform.position = new Vector3(3, 0, 0);
+        level.Child("Pos1").transform.position = new Vector3(5, 0, 0);
+        var creator = level.AddComponent<EnemyCreartor>();
+        foreach (var floor in floors) creator.floorSet.Add(new EnemySetting { enemys = floor });
+
+        var team = scene.Add<PlayerCreatorManager>("PlayerCreator");
+        var slot = team.gameObject.Child("Creator0");
+        slot.transform.position = new Vector3(-3, 0, 0);
+        team.creators.Add(slot);
+        team.activatePlayers.Add(null);
+        team.tips.Add(team.gameObject.Child("Tip0"));
+        team.victroyPos.Add(team.gameObject.Child("VictroyPos0").transform);
+        Engine.AddResource("Players/Warrior", Hero<warrior>(null, Characters.Warrior).gameObject);
+        foreach (var item in new[] { "Coin", "CoinBag", "SkillStone", "Key" }) Engine.AddResource("Items/" + item, Engine.Prefab(item));
+
+        var gate = scene.Add<NextFloorGate>("NextFloorGate");
+        gate.nextFloorButton = gate.gameObject.Child("NextFloorButton").transform;
+        gate.gate_L = gate.gameObject.Child("Gate_L").transform;
+        gate.gate_R = gate.gameObject.Child("Gate_R").transform;
+        gate.floorNumGround = gate.gameObject.Child("FloorNum").transform;
+        return scene;
+    }
+
+    /// <summary>A press, drag and release of the finger from one object onto another, as the engine reports them.</summary>
+    public static void Drag(GameObject from, Vector3 to)
+    {
+        from.SendMessage("OnMouseDown");
+        Host.Run(0.2f);
+        Input.mousePosition = new Vector3(Screen.width / 2f + to.x * Camera.PixelsPerUnit, Screen.height / 2f + to.y * Camera.PixelsPerUnit, 0);
+        Input.mouseButtons[0] = true;
+        from.SendMessage("OnMouseDrag");
+        Input.mouseButtons[0] = false;
+        from.SendMessage("OnMouseUp");
+    }
+}
