@@ -46,4 +46,143 @@ public class BattleTests
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Length);
         Assert.False(enemy);
     }
+
+    [Fact]
+    public void WinningTheLastFloorSharesTheExpOpensChestsAndSavesTheClear()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime(20) });
+        var victory = scene.Victory();
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+
+        Scenes.Drag(hero.gameObject, GameObject.FindGameObjectWithTag("Enemy").transform.position);
+        Host.Run(12);
+        Assert.Equal(20, Manager.exp);
+        Assert.Equal(2, hero.player.lv);
+        Assert.Equal(1, PlayerPrefs.GetInt("Warriorlv"));
+        Assert.True(Manager.hasPlayerLevelUp);
+        Assert.True(victory.rewardGround.gameObject.activeSelf);
+
+        victory.boxes[0].ButtonClick();
+        Host.Run(2);
+        Assert.True(PlayerData.MyCoins > 0);
+        Assert.True(Manager.levelInfo.IsClear());
+
+        victory.boxes[1].ButtonClick();
+        Assert.Equal(0f, victory.boxes[1].transform.eulerAngles.z);
+        PlayerData.SaveKeys(1);
+        victory.boxes[1].ButtonClick();
+        Assert.Equal(0, PlayerData.MyKeys);
+    }
+
+    [Fact]
+    public void WhenTheLastHeroFallsTheGameIsOver()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Scenes.Enemy<Slime1>("Slime", 300, new Vector2(500, 500)).gameObject });
+        scene.Victory();
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player");
+        bool over = false;
+        Manager.Level._gameOver += () => over = true;
+
+        Scenes.Drag(hero, GameObject.FindGameObjectWithTag("Enemy").transform.position);
+        Host.Run(6);
+        Assert.Equal("Dead", hero.tag);
+        Assert.True(over);
+        Assert.Equal("You lose!", GameObject.Find("LevelName").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    [Fact]
+    public void AHeroWithFullSpCastsTheShieldSkillWhichLastsThreeTurns()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime(100000) });
+        scene.SkillBar();
+        var hud = scene.Hud();
+        PlayerPrefs.SetInt("Warriorlv", 4);
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+        hero.player.sp = 100;
+
+        Scenes.Drag(hero.gameObject, new Vector3(0, 3, 0));
+        Host.Run(1);
+        Assert.Equal(0.35f, hero.shield);
+        Assert.True(hero.player.sp < 100);
+
+        hud.autoFightSwitch.isOn = true;
+        hud.OnAutoFightCheck();
+        hud.OnSpeedButtonClick();
+        Assert.Equal(2f, Time.timeScale);
+        Assert.Equal(1, PlayerPrefs.GetInt("defaulSpeed"));
+        Host.Run(10);
+        Assert.Equal(0f, hero.shield);
+        Assert.Null(hero.transform.Find("SwitchGroup/shield"));
+    }
+
+    [Fact]
+    public void APotionDraggedOntoAHeroHealsHimAndItsCountIsSavedDown()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime() });
+        var camera = scene.transform.Find("Main Camera").gameObject;
+        scene.Image("PotionTip").gameObject.Add<UnityEngine.UI.Text>("Info");
+        PotionButton Potion(PotionType type, int count)
+        {
+            PotionManager.SetPotionCount(type, count, 0);
+            var potion = camera.Image(type.ToString()).gameObject.AddComponent<PotionButton>();
+            potion.gameObject.Add<UnityEngine.UI.Text>("Count");
+            potion._type = type;
+            potion.hpCount = 100;
+            return potion;
+        }
+        var hpPotion = Potion(PotionType.HpPotion_Small, 2);
+        var cross = Potion(PotionType.Cross, 0);
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+        hero.player.hp = 50;
+
+        void Use(PotionButton potion)
+        {
+            potion.Down();
+            Input.mousePosition = new Vector3(Screen.width / 2f - 3 * Camera.PixelsPerUnit, Screen.height / 2f, 0);
+            potion.Drag();
+            potion.Up();
+        }
+        Use(hpPotion);
+        Assert.Equal(150f, hero.player.hp);
+        Assert.Equal(1, PotionManager.GetPotionCount(PotionType.HpPotion_Small));
+
+        hero.player.hp = 0;
+        Use(cross);
+        Assert.Equal(0f, hero.player.hp);
+        Assert.Equal(0, PotionManager.GetPotionCount(PotionType.Cross));
+    }
+
+    [Fact]
+    public void TheBattlePetActsBetweenTheEnemyTurnAndThePlayerTurn()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime(100000) });
+        var pet = Engine.Prefab("FaerieDragon").AddComponent<FaerieDragonPet>();
+        pet.ani = pet.gameObject.Add<SkeletonAnimation>("Spine");
+        pet.star = pet.gameObject.Add<SpriteRenderer>("Star");
+        pet.defaultDanmage = new Vector2(20, 30);
+        Engine.AddResource("Pets/FaerieDragon", pet.gameObject);
+        scene.Add<PetCreator>("PetCreator").targetPos = scene.transform;
+        PetsManager.SetTargetPet(PetsType.FaerieDragon);
+        PetsManager.SetPetSlot(PetSlotType.PetSlot1);
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+        Assert.NotNull(GameObject.Find("FaerieDragon(Clone)"));
+        float hpAtPetTurn = 0, hpAtPlayerTurn = 0;
+        PetsManager._petTurn += () => hpAtPetTurn = hero.player.hp;
+        Manager.Level._playerTrun += () => hpAtPlayerTurn = hero.player.hp;
+
+        Scenes.Drag(hero.gameObject, GameObject.FindGameObjectWithTag("Enemy").transform.position);
+        Host.Run(5);
+        Assert.True(hpAtPetTurn > 0 && hpAtPetTurn < hero.player.hpMax);
+        Assert.True(hpAtPlayerTurn > hpAtPetTurn);
+    }
 }

@@ -1,4 +1,5 @@
 // Plays the host's part for the tests: a fresh engine and session, and objects made as a scene holds them.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,7 +12,7 @@ static class Host
     {
         Engine.Reset(name);
         Engine.sceneBuilder = null;
-        Manager.levelInfo = new LevelInfos();
+        Manager.levelInfo = new LevelInfos { localizations = new List<levelNameLocalization>(), reward = new List<GameObject>(), enemys = new List<Sprite>() };
         Manager.levelId = 0;
         Manager.ExpMult = 0;
         Application.systemLanguage = SystemLanguage.English;

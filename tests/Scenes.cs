@@ -96,7 +96,9 @@ static class Scenes
         team.activatePlayers.Add(null);
         team.tips.Add(team.gameObject.Child("Tip0"));
         team.victroyPos.Add(team.gameObject.Child("VictroyPos0").transform);
-        Engine.AddResource("Players/Warrior", Hero<warrior>(null, Characters.Warrior).gameObject);
+        var hero = Hero<warrior>(null, Characters.Warrior);
+        hero.baseStr = 50;
+        Engine.AddResource("Players/Warrior", hero.gameObject);
         foreach (var item in new[] { "Coin", "CoinBag", "SkillStone", "Key" }) Engine.AddResource("Items/" + item, Engine.Prefab(item));
 
         var gate = scene.Add<NextFloorGate>("NextFloorGate");
@@ -107,11 +109,78 @@ static class Scenes
         return scene;
     }
 
+    /// <summary>The victory screen with its two chests, and the level's name banner.</summary>
+    public static VictroyGroup Victory(this GameObject scene)
+    {
+        var group = scene.Add<VictroyGroup>("VictroyGroup");
+        var go = group.gameObject;
+        group.backGround = go.Image("BackGround");
+        group.rewardGround = go.Image("RewardGround");
+        group.buttons = go.Child("Buttons").transform;
+        group.victoryGround = go.Child("VictoryGround").transform;
+        group.victoryGround.gameObject.SetActive(false);
+        group.keyGroup = go.Child("KeyGroup").transform;
+        group.chestText1 = go.Child("ChestText1");
+        group.chestText2 = go.Child("ChestText2");
+        for (int i = 0; i < 2; i++)
+        {
+            var box = go.Image("Box" + i).gameObject;
+            box.AddComponent<Button>();
+            group.boxes.Add(box.AddComponent<BoxAni>());
+        }
+        var coins = Engine.Prefab("Coins");
+        coins.AddComponent<RewardCoins>();
+        Engine.AddResource("Rewards/Coins", coins);
+        var name = scene.Add<Text>("LevelName");
+        name.gameObject.Image("Line");
+        name.gameObject.AddComponent<LevelNameSwitch>();
+        return group;
+    }
+
+    /// <summary>The skill bar above the battle: three skill icons that slide in for a hero with full SP.</summary>
+    public static SkillManager SkillBar(this GameObject scene)
+    {
+        var bar = scene.Add<SkillManager>("SkillBar");
+        bar.transform.localPosition = new Vector3(0, 10, 0);
+        var icons = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            icons[i] = bar.gameObject.Image("Skill" + (i + 1));
+            icons[i].tag = "Skill";
+            icons[i].gameObject.AddComponent<BoxCollider2D>();
+            icons[i].transform.localPosition = new Vector3(2 * i - 2, 3, 0);
+        }
+        bar.skill01 = icons[0];
+        bar.skill02 = icons[1];
+        bar.skill03 = icons[2];
+        return bar;
+    }
+
+    /// <summary>The battle HUD with its auto-fight toggle and speed button.</summary>
+    public static UiManager Hud(this GameObject scene)
+    {
+        var hud = scene.Add<UiManager>("UiManager");
+        var go = hud.gameObject;
+        hud.autoFightSwitch = go.Add<Toggle>("AutoFight");
+        hud.autoFightSwitch.gameObject.Image("Background");
+        hud.coinsText = go.Add<Text>("Coins");
+        hud.expText = go.Add<Text>("Exp");
+        hud.skillStoneText = go.Add<Text>("Stones");
+        hud.keyText = go.Add<Text>("Keys");
+        hud.expUpIcon = go.Child("ExpUp");
+        hud.speedGround = go.Child("SpeedGround").AddComponent<RectTransform>();
+        hud.speedButton = go.Image("Speed", "X1");
+        hud.coinsGroup = go.Child("CoinsGroup");
+        hud.expGroup = go.Child("ExpGroup");
+        hud.apGroup = go.Child("ApGroup");
+        return hud;
+    }
+
     /// <summary>A press, drag and release of the finger from one object onto another, as the engine reports them.</summary>
     public static void Drag(GameObject from, Vector3 to)
     {
         from.SendMessage("OnMouseDown");
-        Host.Run(0.2f);
+        Host.Run(0.5f);
         Input.mousePosition = new Vector3(Screen.width / 2f + to.x * Camera.PixelsPerUnit, Screen.height / 2f + to.y * Camera.PixelsPerUnit, 0);
         Input.mouseButtons[0] = true;
         from.SendMessage("OnMouseDrag");
