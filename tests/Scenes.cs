@@ -63,7 +63,11 @@ static class Scenes
     /// the team slots (one a hero) and the enemy floors of level 0.</summary>
     public static GameObject Level(params List<GameObject>[] floors)
     {
-        var scene = Host.Scene("Level");
+        return Host.Scene("Level").LevelObjects(floors);
+    }
+
+    public static GameObject LevelObjects(this GameObject scene, params List<GameObject>[] floors)
+    {
         var camera = scene.Add<Camera>("Main Camera");
         camera.tag = "MainCamera";
 
@@ -89,13 +93,7 @@ static class Scenes
         var creator = level.AddComponent<EnemyCreartor>();
         foreach (var floor in floors) creator.floorSet.Add(new EnemySetting { enemys = floor });
 
-        var team = scene.Add<PlayerCreatorManager>("PlayerCreator");
-        var slot = team.gameObject.Child("Creator0");
-        slot.transform.position = new Vector3(-3, 0, 0);
-        team.creators.Add(slot);
-        team.activatePlayers.Add(null);
-        team.tips.Add(team.gameObject.Child("Tip0"));
-        team.victroyPos.Add(team.gameObject.Child("VictroyPos0").transform);
+        scene.Team();
         var hero = Hero<warrior>(null, Characters.Warrior);
         hero.baseStr = 50;
         Engine.AddResource("Players/Warrior", hero.gameObject);
@@ -107,6 +105,65 @@ static class Scenes
         gate.gate_R = gate.gameObject.Child("Gate_R").transform;
         gate.floorNumGround = gate.gameObject.Child("FloorNum").transform;
         return scene;
+    }
+
+    /// <summary>The team's three slots, as both the Menu and the Level scenes hold them.</summary>
+    public static PlayerCreatorManager Team(this GameObject scene)
+    {
+        var team = scene.Add<PlayerCreatorManager>("PlayerCreator");
+        for (int i = 0; i < 3; i++)
+        {
+            var slot = team.gameObject.Child("Creator" + i);
+            slot.tag = "PlayerCreator";
+            slot.AddComponent<BoxCollider2D>();
+            slot.transform.position = new Vector3(-3 - 2 * i, 0, 0);
+            team.creators.Add(slot);
+            team.activatePlayers.Add(null);
+            team.tips.Add(team.gameObject.Child("Tip" + i));
+            team.victroyPos.Add(team.gameObject.Child("VictroyPos" + i).transform);
+        }
+        return team;
+    }
+
+    /// <summary>The character screen: the heroes' carousel, the tabs and the stats panel.</summary>
+    public static PlayerScrollSwitch CharacterScreen(this GameObject scene)
+    {
+        var heroes = scene.Add<PlayerScrollSwitch>("PlayerConnect");
+        heroes.gameObject.Hero<warrior>(Characters.Warrior);
+        heroes.gameObject.Hero<Archer>(Characters.Archer);
+        heroes.lockText = heroes.gameObject.Child("LockText");
+
+        var settings = scene.Add<MyPlayerSettings>("Settings");
+        var go = settings.gameObject;
+        go.AddComponent<Camera>();
+        settings.playerInfos = go.Child("PlayerInfos");
+        settings.backGround = go.Child("BackGround");
+        settings.displayRoot = go.Child("DisplayRoot").transform;
+        settings.itemSwitchGroup = go.Child("ItemSwitchGroup").transform;
+        settings.characterInfo = settings.itemSwitchGroup.gameObject.Child("CharacterInfo");
+        settings.characterSkill = settings.itemSwitchGroup.gameObject.Child("CharacterSkill");
+        settings.characterEquip = settings.itemSwitchGroup.gameObject.Child("CharacterEquip");
+        foreach (var tab in new[] { settings.characterInfo, settings.characterSkill, settings.characterEquip }) tab.Child("Group");
+        go.Add<PlayerSmallInfoSwitch>("SmallInfo");
+        go.Add<PlayerClassSwitch>("ClassSwitch").gameObject.Add<Text>("ClassName");
+        settings.invertoryText = go.Add<Text>("InventoryText");
+        settings.skillsText = go.Add<Text>("SkillsText");
+        settings.characterText = go.Add<Text>("CharacterText");
+        settings.buttons = new[] { go.Child("ButtonPlayer").transform, go.Child("ButtonSkills").transform, go.Child("ButtonInventory").transform };
+
+        var stats = settings.characterInfo.transform.Find("Group").gameObject.Add<PlayerInfoSwitch>("Stats");
+        foreach (var field in typeof(PlayerInfoSwitch).GetFields())
+            if (field.FieldType == typeof(Text)) field.SetValue(stats, stats.gameObject.Add<Text>(field.Name));
+        stats.expSlider = stats.gameObject.Image("ExpSlider");
+        stats.levelUpWarning = stats.gameObject.Child("LevelUpWarning");
+        stats.AddButtons = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            stats.AddButtons[i] = stats.gameObject.Image("Add" + i).gameObject;
+            stats.AddButtons[i].AddComponent<Button>();
+        }
+        stats.playerConnect = heroes.transform;
+        return heroes;
     }
 
     /// <summary>The victory screen with its two chests, and the level's name banner.</summary>

@@ -122,11 +122,13 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        /// <summary>Finds the enabled collider of an active scene object whose box holds the point.</summary>
+        /// <summary>Finds the enabled collider of an active scene object whose box holds the point: of several, the one
+        /// nearest the camera, then the one on top (last in the hierarchy).</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            var hit = Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>())
-                .FirstOrDefault(c => c.enabled && c.bounds.Contains(origin));
+            var hits = Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>())
+                .Where(c => c.enabled && c.bounds.Contains(origin)).ToList();
+            var hit = hits.OrderBy(c => c.transform.position.z).GroupBy(c => c.transform.position.z).Select(g => g.Last()).FirstOrDefault();
             return new RaycastHit2D { collider = hit };
         }
     }
