@@ -41,6 +41,14 @@ public class InvertroyManager : MonoBehaviour {
 	public delegate void ShowResetButton();
 	public static event ShowResetButton _showResetButton;
 	
+	//背包的格子，按顺序
+	void Awake(){
+		slots = new List<Image>();
+		foreach(InventroySlot slot in GetComponentsInChildren<InventroySlot>(true)){
+			slots.Add(slot.GetComponent<Image>());
+		}
+	}
+	
 	public static void SetCharacter(Characters _character){
 		character = _character;
 	}
