@@ -9,18 +9,17 @@ using UnityEngine;
 namespace Spine
 {
     public class Skin { public string name; }
-    public class Attachment { public string name; }
+    public class Attachment { }
     public class RegionAttachment : Attachment { }
     public class MeshAttachment : Attachment { }
     public class SkinnedMeshAttachment : Attachment { }
     public class BoundingBoxAttachment : Attachment { }
-    public class AtlasPage { public string name; }
+    public class AtlasPage { }
 
     public class Event
     {
         readonly string name;
         public int Int;
-        public float Float;
         public string String;
         internal Event(string name) { this.name = name; }
         public override string ToString() { return name; }
@@ -29,7 +28,7 @@ namespace Spine
     public class Skeleton
     {
         public float R = 1, G = 1, B = 1, A = 1;
-        public bool FlipX, FlipY;
+        public bool FlipX;
         public Skin Skin { get; private set; }
         /// <summary>Attachment name by slot, as SetAttachment left them.</summary>
         public readonly Dictionary<string, string> attachments = new Dictionary<string, string>();
@@ -42,8 +41,6 @@ namespace Spine
         internal string name;
         internal bool loop, ended;
         internal float delay, time, startAt;
-        public string Animation { get { return name; } }
-        public bool Loop { get { return loop; } }
         public override string ToString() { return name; }
     }
 
@@ -64,7 +61,7 @@ namespace Spine
         readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
         readonly Dictionary<int, List<TrackEntry>> queue = new Dictionary<int, List<TrackEntry>>();
 
-        public TrackEntry GetCurrent(int trackIndex)
+        TrackEntry GetCurrent(int trackIndex)
         {
             TrackEntry e;
             return current.TryGetValue(trackIndex, out e) ? e : null;

@@ -38,7 +38,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static string pendingScene;
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         /// <summary>Told the name of each scene that Application.LoadLevel loads, so that the host builds it.</summary>
         public static Action<string> sceneBuilder;
@@ -77,7 +77,7 @@ namespace UnityEngine
                 foreach (var inv in invokes.ToList())
                 {
                     if (!invokes.Contains(inv) || Time.time < inv.at) continue;
-                    if (inv.repeat < 0) invokes.Remove(inv); else inv.at += inv.repeat;
+                    invokes.Remove(inv);
                     if (!inv.owner.destroyed) Safe(() => Call(inv.owner, inv.method, null));
                 }
                 foreach (var c in coroutines.ToList())
@@ -234,19 +234,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && i.method == method);
         }
 
         internal static void ScheduleDestroy(Object obj, float t) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }

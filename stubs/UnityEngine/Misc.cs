@@ -101,7 +101,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset, size = Vector2.one;
-        public bool isTrigger;
         public Bounds bounds
         {
             get

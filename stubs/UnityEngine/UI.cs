@@ -24,10 +24,7 @@ namespace UnityEngine.UI
         public Font font;
     }
 
-    public class Selectable : EventSystems.UIBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : EventSystems.UIBehaviour { }
 
     public class Button : Selectable { }
     public class Toggle : Selectable { public bool isOn; }
