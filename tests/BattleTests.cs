@@ -20,8 +20,11 @@ public class BattleTests
         float heroHp = hero.player.hp;
 
         Scenes.Drag(hero.gameObject, enemy.transform.position);
-        Host.Run(1);
+        Host.Run(0.9f);
         Assert.True(enemy.hp < 300);
+        Assert.Equal((300 - enemy.hp).ToString(), GameObject.Find("HurtText(Clone)").GetComponent<tk2dTextMesh>().text);
+        Assert.Equal(enemy.sp / 100, enemy.spSlider.front1.fillAmount);
+        Assert.Equal(0.3f, hero.spSlider.front1.fillAmount, 3);
         Host.Run(4);
         Assert.True(hero.player.hp < heroHp);
         Assert.Contains(hero.gameObject, manager.playerActivates);
@@ -184,5 +187,54 @@ public class BattleTests
         Host.Run(5);
         Assert.True(hpAtPetTurn > 0 && hpAtPetTurn < hero.player.hpMax);
         Assert.True(hpAtPlayerTurn > hpAtPetTurn);
+    }
+
+    [Fact]
+    public void EnemiesGrowWithTheDifficultyAndTheLastFloorIsAVictory()
+    {
+        Host.Scene("Level");
+        Manager.levelInfo.difficultyLevel = 2;
+        var scene = new GameObject("Level");
+        scene.SetActive(false);
+        scene.LevelObjects(new List<GameObject>());
+        var slime = Scenes.Enemy<Slime1>("Slime", 100, new Vector2(5, 8));
+        var boss = Scenes.Enemy<Slime1>("Boss", 100, new Vector2(5, 8));
+        boss.isBoss = true;
+        scene.SetActive(true);
+        var a = ((GameObject)Object.Instantiate(slime.gameObject)).GetComponent<Enemys>();
+        var b = ((GameObject)Object.Instantiate(boss.gameObject)).GetComponent<Enemys>();
+        Assert.Equal((1000, 400, new Vector2(20, 23), 7), (a.hp, a.exp, a.danmage, a.coinsDropTimes));
+        Assert.Equal((3100, 700, new Vector2(26, 29)), (b.hp, b.exp, b.danmage));
+        Assert.Equal(new Vector2(10, 14), Manager.levelInfo.coinsReward);
+
+        var turns = new List<string>();
+        Manager.Level._showNextFloorButton += () => turns.Add("next");
+        Manager.Level._victroy += type => turns.Add(type.ToString());
+        Manager.Level.moveNextFloor += id => turns.Add("floor" + id);
+        Manager.SetTotalFloor(2);
+        Manager.Level.OnShowNextFloorButton();
+        Manager.Level.OnMoveNextFloor();
+        Manager.Level.OnShowNextFloorButton();
+        Assert.Equal(new[] { "next", "floor1", "victroy" }, turns);
+    }
+
+    [Fact]
+    public void AHerosDamageCritAndDodgeComeFromHisStats()
+    {
+        Host.Scene("Level");
+        PlayerPrefs.SetInt("Archeragi", 10);
+        var archer = new PlayerProptery(Characters.Archer, 20, 10, 10, 40, false);
+        Assert.Equal((200f, new Vector2(10, 20), 8f, 6f), (archer.hp, archer.danmage, archer.critRate, archer.dodgeRate));
+        for (int i = 0; i < 50; i++)
+        {
+            var hit = archer.Hit;
+            Assert.Equal(HitType.attack, hit.type);
+            Assert.InRange(hit.danmage, hit.isCrit ? 20 : 10, hit.isCrit ? 30 : 20);
+        }
+        var hurt = new HitProptery { danmage = 0 };
+        archer.SetHp(hurt);
+        Assert.Equal(199f, archer.hp);
+        archer.SetHp(new HitProptery(HitType.heal) { danmage = 50 });
+        Assert.Equal(200f, archer.hp);
     }
 }

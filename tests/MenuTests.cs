@@ -280,4 +280,21 @@ public class MenuTests
         MenuManager.OnPlayerSelector(true);
         Assert.True(group.loadingIcon.activeSelf);
     }
+
+    [Fact]
+    public void AHerosLevelAndStatsComeFromHisSavedPoints()
+    {
+        Host.Scene("Menu");
+        PlayerPrefs.SetInt("Magelv", 2);
+        PlayerPrefs.SetInt("Magemag", 6);
+        PlayerPrefs.SetInt("MagespPoint", 1);
+        var mage = new PlayerProptery(Characters.Mage, 10, 10, 10, 40, false);
+        Assert.Equal((3, 16, 90, 1), (mage.lv, mage.magic, mage.targetExp, mage.spPoints));
+        Assert.Equal(new Vector2(8, 16), mage.magicDanmage);
+        mage.AddMag();
+        mage.AddMag();
+        Assert.Equal((17, 0, 7), (mage.magic, mage.spPoints, PlayerPrefs.GetInt("Magemag")));
+        Assert.False(mage.IsUnlock());
+        Assert.Equal(2000, mage.UnlockPrice());
+    }
 }
