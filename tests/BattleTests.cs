@@ -193,6 +193,22 @@ public class BattleTests
     public void EnemiesGrowWithTheDifficultyAndTheLastFloorIsAVictory()
     {
         Host.Scene("Level");
+        var turns = new List<string>();
+        Manager.Level.ShowNextFloorButtonHandler next = () => turns.Add("next");
+        Manager.Level.VictroyHandler victory = type => turns.Add(type.ToString());
+        Manager.Level.MoveNextFloorHandler floor = id => turns.Add("floor" + id);
+        Manager.Level._showNextFloorButton += next;
+        Manager.Level._victroy += victory;
+        Manager.Level.moveNextFloor += floor;
+        Manager.SetTotalFloor(2);
+        Manager.Level.OnShowNextFloorButton();
+        Manager.Level.OnMoveNextFloor();
+        Manager.Level.OnShowNextFloorButton();
+        Manager.Level._showNextFloorButton -= next;
+        Manager.Level._victroy -= victory;
+        Manager.Level.moveNextFloor -= floor;
+        Assert.Equal(new[] { "next", "floor1", "victroy" }, turns);
+
         Manager.levelInfo.difficultyLevel = 2;
         var scene = new GameObject("Level");
         scene.SetActive(false);
@@ -207,15 +223,6 @@ public class BattleTests
         Assert.Equal((3100, 700, new Vector2(26, 29)), (b.hp, b.exp, b.danmage));
         Assert.Equal(new Vector2(10, 14), Manager.levelInfo.coinsReward);
 
-        var turns = new List<string>();
-        Manager.Level._showNextFloorButton += () => turns.Add("next");
-        Manager.Level._victroy += type => turns.Add(type.ToString());
-        Manager.Level.moveNextFloor += id => turns.Add("floor" + id);
-        Manager.SetTotalFloor(2);
-        Manager.Level.OnShowNextFloorButton();
-        Manager.Level.OnMoveNextFloor();
-        Manager.Level.OnShowNextFloorButton();
-        Assert.Equal(new[] { "next", "floor1", "victroy" }, turns);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Plays the host's part for the tests: a fresh engine and session, and objects made as a scene holds them.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,6 +13,9 @@ static class Host
     {
         Engine.Reset(name);
         Engine.sceneBuilder = null;
+        foreach (var type in typeof(Manager).Assembly.GetTypes())
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+                if (typeof(System.Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
         Manager.levelInfo = new LevelInfos { localizations = new List<levelNameLocalization>(), reward = new List<GameObject>(), enemys = new List<Sprite>() };
         Manager.levelId = 0;
         Manager.ExpMult = 0;
