@@ -244,4 +244,22 @@ public class BattleTests
         archer.SetHp(new HitProptery(HitType.heal) { danmage = 50 });
         Assert.Equal(200f, archer.hp);
     }
+
+    [Fact]
+    public void AnEnemyWhoseScriptIsGoneIsTakenOffTheTurnOrder()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime(), Slime() });
+        scene.SetActive(true);
+        Host.Run(1);
+        var manager = GameObject.Find("EnemyManager").GetComponent<EnemyManager>();
+        var gone = manager.enemys[0];
+        Object.Destroy(gone.GetComponent<Enemys>());
+        Engine.Frames(1);
+        manager.enemyActivates.AddRange(manager.enemys);
+
+        manager.OnEnemyFight();
+        Assert.DoesNotContain(gone, manager.enemys);
+        Assert.DoesNotContain(gone, manager.enemyActivates);
+        Assert.Single(manager.enemyActivates);
+    }
 }

@@ -276,8 +276,8 @@ namespace UnityEngine
             var b = c as Behaviour;
             if (b != null)
             {
-                if (b.live) { b.live = false; Call(b, "OnDisable", null); }
-                if (b.awoken && b is MonoBehaviour) Call(b, "OnDestroy", null);
+                if (b.live) { b.live = false; Safe(() => Call(b, "OnDisable", null)); }
+                if (b.awoken && b is MonoBehaviour) Safe(() => Call(b, "OnDestroy", null));
                 if (b is MonoBehaviour) { StopCoroutines((MonoBehaviour)b, null); CancelInvoke((MonoBehaviour)b, null); }
             }
             c.destroyed = true;
