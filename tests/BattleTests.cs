@@ -19,6 +19,11 @@ public class BattleTests
         Assert.Contains(hero.gameObject, manager.playerActivates);
         float heroHp = hero.player.hp;
 
+        Scenes.Drag(hero.gameObject, new Vector3(0, -4, 0));
+        Host.Run(2);
+        Assert.Equal(300, enemy.hp);
+        Assert.Contains(hero.gameObject, manager.playerActivates);
+
         Scenes.Drag(hero.gameObject, enemy.transform.position);
         Host.Run(0.9f);
         Assert.True(enemy.hp < 300);

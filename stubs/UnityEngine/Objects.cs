@@ -381,7 +381,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var clone = CloneTree(go, map);
             foreach (var pair in map.ToList())
-                if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
+                if (pair.Key is Component) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
             clone.name = go.name + "(Clone)";
             if (place != null) place(clone.transform);
             Engine.AddRoot(clone);
