@@ -60,6 +60,11 @@ public class BattleTests
     {
         var scene = Scenes.Level(new List<GameObject> { Slime(20) });
         var victory = scene.Victory();
+        var gear = Engine.Prefab("CoolMask");
+        gear.AddComponent<UnityEngine.UI.Image>();
+        gear.AddComponent<Equips>();
+        Manager.levelInfo.reward.Add(gear);
+        InvertroyManager.slots = new List<UnityEngine.UI.Image>(new UnityEngine.UI.Image[4]); // the bag, as the Menu left it
         scene.SetActive(true);
         Host.Run(1);
         var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
@@ -72,16 +77,20 @@ public class BattleTests
         Assert.True(Manager.hasPlayerLevelUp);
         Assert.True(victory.rewardGround.gameObject.activeSelf);
 
-        victory.boxes[0].ButtonClick();
+        var coins = victory.boxes.Find(box => !box.isReward);
+        var equipment = victory.boxes.Find(box => box.isReward);
+        coins.ButtonClick();
         Host.Run(2);
         Assert.True(PlayerData.MyCoins > 0);
         Assert.True(Manager.levelInfo.IsClear());
 
-        victory.boxes[1].ButtonClick();
-        Assert.Equal(0f, victory.boxes[1].transform.eulerAngles.z);
+        equipment.ButtonClick();
+        Assert.Equal(0f, equipment.transform.eulerAngles.z);
         PlayerData.SaveKeys(1);
-        victory.boxes[1].ButtonClick();
+        equipment.ButtonClick();
+        Host.Run(2);
         Assert.Equal(0, PlayerData.MyKeys);
+        Assert.Equal("CoolMask", PlayerPrefs.GetString("slot1"));
     }
 
     [Fact]
