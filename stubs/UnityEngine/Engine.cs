@@ -69,7 +69,7 @@ namespace UnityEngine
                 LoadPendingScene();
                 Time.deltaTime = dt * Time.timeScale;
                 Time.time += Time.deltaTime;
-                var live = Behaviours(true);
+                var live = LiveBehaviours();
                 foreach (var b in live)
                     if (b.live && !b.started) { b.started = true; Safe(() => Call(b, "Start", null)); }
                 foreach (var b in live)
@@ -83,7 +83,7 @@ namespace UnityEngine
                 foreach (var c in coroutines.ToList())
                     if (!c.done && !(c.wait is WaitForEndOfFrame) && Ready(c)) Safe(() => Step(c));
                 Safe(() => Holoville.HOTween.HOTween.Update(Time.deltaTime));
-                foreach (var b in Behaviours(true))
+                foreach (var b in LiveBehaviours())
                     if (b.live && b.started) Safe(() => Call(b, "LateUpdate", null));
                 foreach (var c in coroutines.ToList())
                     if (!c.done && c.wait is WaitForEndOfFrame) Safe(() => Step(c));
@@ -127,9 +127,9 @@ namespace UnityEngine
             foreach (var c in t.children.ToList()) AddTree(c, list);
         }
 
-        static List<MonoBehaviour> Behaviours(bool liveOnly)
+        static List<MonoBehaviour> LiveBehaviours()
         {
-            return SceneObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !liveOnly || b.live).ToList();
+            return SceneObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.live).ToList();
         }
 
         /// <summary>Brings the lifecycle of an object and its children in line with their active and enabled state.</summary>
@@ -160,7 +160,7 @@ namespace UnityEngine
             var ps = m.GetParameters();
             object result = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null,
                 ps.Length == 0 ? null : new[] { arg ?? (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) }, null);
-            if (result is IEnumerator && name != "StartCoroutine" && target is MonoBehaviour && IsMessage(name))
+            if (result is IEnumerator && target is MonoBehaviour && IsMessage(name))
                 return StartCoroutine((MonoBehaviour)target, (IEnumerator)result);
             return result;
         }

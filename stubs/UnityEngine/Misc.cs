@@ -127,8 +127,8 @@ namespace UnityEngine
         {
             var hits = Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>())
                 .Where(c => c.enabled && c.bounds.Contains(origin)).ToList();
-            var hit = hits.OrderBy(c => c.transform.position.z).GroupBy(c => c.transform.position.z).Select(g => g.Last()).FirstOrDefault();
-            return new RaycastHit2D { collider = hit };
+            float nearest = hits.Count == 0 ? 0 : hits.Min(c => c.transform.position.z);
+            return new RaycastHit2D { collider = hits.LastOrDefault(c => c.transform.position.z == nearest) };
         }
     }
 
