@@ -36,9 +36,10 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheFloorsLastEnemyDropsItsRewardsAndTheNextFloorSpawns()
+    public void TheFloorsLastEnemyDropsItsRewardsAndTheNextFloorSpawnsOnThePlayersTurnUntilTheLevelIsWon()
     {
-        var scene = Scenes.Level(new List<GameObject> { Slime(1) }, new List<GameObject> { Slime(), Slime() });
+        var scene = Scenes.Level(new List<GameObject> { Slime(1) }, new List<GameObject> { Slime(1), Slime(1) });
+        var victory = scene.Victory();
         scene.SetActive(true);
         Host.Run(1);
         var hero = GameObject.FindGameObjectWithTag("Player");
@@ -51,8 +52,17 @@ public class BattleTests
         Assert.NotNull(GameObject.Find("Coin(Clone)") ?? GameObject.Find("SkillStone(Clone)") ?? GameObject.Find("Key(Clone)"));
 
         Host.Run(4);
-        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Length);
+        var enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        Assert.Equal(2, enemies.Length);
         Assert.False(enemy);
+        Assert.Contains(hero, GameObject.Find("PlayerManager").GetComponent<PlayerManager>().playerActivates);
+
+        foreach (var next in enemies)
+        {
+            Scenes.Drag(hero, next.transform.position);
+            Host.Run(6);
+        }
+        Assert.True(victory.victoryGround.gameObject.activeSelf);
     }
 
     [Fact]
@@ -60,6 +70,7 @@ public class BattleTests
     {
         var scene = Scenes.Level(new List<GameObject> { Slime(20) });
         var victory = scene.Victory();
+        var hud = scene.Hud();
         var gear = Engine.Prefab("CoolMask");
         gear.AddComponent<UnityEngine.UI.Image>();
         gear.AddComponent<Equips>();
@@ -76,12 +87,16 @@ public class BattleTests
         Assert.Equal(1, PlayerPrefs.GetInt("Warriorlv"));
         Assert.True(Manager.hasPlayerLevelUp);
         Assert.True(victory.rewardGround.gameObject.activeSelf);
+        Assert.True(Manager.coins + Manager.skillStones + Manager.keys > 0);
+        Assert.Equal((Manager.coins, Manager.skillStones, Manager.keys), (PlayerData.MyCoins, PlayerData.MySkillStone, PlayerData.MyKeys));
+        Assert.Equal("+ " + Manager.coins, hud.coinsText.text);
+        Assert.Empty(Object.FindObjectsOfType<Items>());
 
         var coins = victory.boxes.Find(box => !box.isReward);
         var equipment = victory.boxes.Find(box => box.isReward);
         coins.ButtonClick();
         Host.Run(2);
-        Assert.True(PlayerData.MyCoins > 0);
+        Assert.True(PlayerData.MyCoins > Manager.coins);
         Assert.True(Manager.levelInfo.IsClear());
 
         equipment.ButtonClick();

@@ -97,7 +97,13 @@ static class Scenes
         var hero = Hero<warrior>(null, Characters.Warrior);
         hero.baseStr = 50;
         Engine.AddResource("Players/Warrior", hero.gameObject);
-        foreach (var item in new[] { "Coin", "CoinBag", "SkillStone", "Key" }) Engine.AddResource("Items/" + item, Engine.Prefab(item));
+        foreach (var (item, type, value) in new[] { ("Coin", ResourceType.Coins, 1), ("CoinBag", ResourceType.Coins, 10), ("SkillStone", ResourceType.SkillStone, 1), ("Key", ResourceType.Keys, 1) })
+        {
+            var drop = Engine.Prefab(item).AddComponent<Items>();
+            drop.type = type;
+            drop.value = value;
+            Engine.AddResource("Items/" + item, drop.gameObject);
+        }
 
         var gate = scene.Add<NextFloorGate>("NextFloorGate");
         gate.nextFloorButton = gate.gameObject.Child("NextFloorButton").transform;

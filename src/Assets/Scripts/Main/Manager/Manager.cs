@@ -86,6 +86,7 @@ public static class Manager
         {
             floor++;
             if (moveNextFloor != null) moveNextFloor(floor);
+            OnPlayerTrun();
         }
 
         public delegate void DestroyDeadEnemysHandler();
