@@ -170,10 +170,21 @@ public class BattleTests
         }
         var hpPotion = Potion(PotionType.HpPotion_Small, 2);
         var cross = Potion(PotionType.Cross, 0);
+        var bag = camera.Image("Bag").gameObject;
+        bag.AddComponent<UnityEngine.UI.Button>();
+        var bagButton = bag.AddComponent<PotionButtonSwitch>();
+        var tip = scene.Add<PotionTip>("PotionTutorial");
+        foreach (var hand in new[] { "group", "hand1", "hand2", "moveToPos", "text1", "text2" })
+            typeof(PotionTip).GetField(hand).SetValue(tip, tip.gameObject.Child(hand));
+        tip.buttons = new GameObject[0];
+        PlayerPrefs.SetInt("level0Finished", 1);
         scene.SetActive(true);
         Host.Run(1);
         var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
         hero.player.hp = 50;
+
+        bagButton.OpenButton();
+        Assert.True(tip.hand2.activeSelf && !tip.hand1.activeSelf);
 
         void Use(PotionButton potion)
         {

@@ -135,7 +135,7 @@ public class EquipmentTests
         }
         scene.SetActive(true);
         Host.Run(0.5f);
-        MenuManager.OnShowUpgrade(true);
+        upgrade.OpenButton();
 
         Move(bag[0], upgrade.upgradeSlots[0].transform);
         Move(bag[3], upgrade.upgradeSlots[1].transform);

@@ -52,7 +52,8 @@ public class MenuTests
         Assert.False(levels[2].GetComponent<Button>().enabled);
 
         TeamLevelManager.teamLevel = 25;
-        MenuManager.OnDifficulty(true);
+        selector.OpenButton();
+        Assert.True(selector.group.activeSelf);
         Assert.True(selector.hardButton1.enabled);
         Assert.False(selector.lock1.activeSelf);
         Assert.True(selector.lock2.activeSelf && selector.tip2.activeSelf);
@@ -215,7 +216,7 @@ public class MenuTests
     public void AMapChestCreditsItsRewardOncePerDifficulty()
     {
         var scene = Host.Scene("Menu");
-        var (_, levels) = LevelMap(scene);
+        var (selector, levels) = LevelMap(scene);
         var chest = scene.Image("Chest1", "SmallChest").gameObject;
         chest.AddComponent<Button>();
         var button = chest.AddComponent<ChestRewardButton>();
@@ -239,11 +240,12 @@ public class MenuTests
         Assert.InRange(PlayerData.MyKeys, 3, 7);
         Assert.False(chest.GetComponent<Button>().enabled);
 
-        MenuManager.OnDifficulty(false);
+        selector.OpenButton();
+        selector.NormalButton();
         Host.Run(0.5f);
         Assert.Equal("SmallChestOpen", Sprite(chest.transform));
-        Manager.levelInfo.difficultyLevel = 1;
-        MenuManager.OnDifficulty(false);
+        selector.OpenButton();
+        selector.Hard1Button();
         Host.Run(0.5f);
         Assert.Equal("SmallChest", Sprite(chest.transform));
         Assert.False(chest.GetComponent<Button>().enabled);

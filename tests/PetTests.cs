@@ -54,7 +54,7 @@ public class PetTests
         SmallTipsManager._showNotEnough += (type, open) => notEnough = open ? type : (ResourceType?)null;
         scene.SetActive(true);
         Host.Run(0.5f);
-        PetsManager.OnOpenPetGroup(true);
+        group.OpenButton();
         Assert.True(slots[0].lockMask.activeSelf);
 
         group.GetPetButton();

@@ -52,11 +52,11 @@ public class RewardTests
         Assert.True(DailyRewardManager.HasDailyRewardFinidhed());
         daily.CloseButton();
 
-        DailyRewardManager.OnDailyReward(true);
+        daily.OpenButton();
         Assert.False(daily.rewardButton.activeSelf);
 
         SavedLastClaim(1);
-        DailyRewardManager.OnDailyReward(true);
+        daily.OpenButton();
         Assert.True(daily.rewardButton.activeSelf);
         daily.RewardButton();
         Assert.Equal(5, PlayerData.MyKeys);
@@ -73,7 +73,7 @@ public class RewardTests
         PlayerPrefs.SetInt("DailyID", 2);
         SavedLastClaim(3);
         scene.SetActive(true);
-        DailyRewardManager.OnDailyReward(true);
+        daily.OpenButton();
         Assert.Equal(0, PlayerPrefs.GetInt("DailyID"));
         Assert.True(daily.rewardButton.activeSelf);
 

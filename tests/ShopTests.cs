@@ -57,7 +57,7 @@ public class ShopTests
         scene.SetActive(true);
         Host.Run(0.5f);
 
-        PotionManager.OnOpenPotionShop(true);
+        shop.OpenButton();
         Assert.True(part.gameObject.activeSelf);
         Assert.Equal("3/10", shop.potionMaximumText.text);
         for (int i = 0; i < 4; i++) buy.ButtonClick();
@@ -110,6 +110,7 @@ public class ShopTests
             else if (field.FieldType == typeof(GameObject)) field.SetValue(store, go.Child(field.Name));
         store.purchaseEffect = go.Add<ParticleSystem>("PurchaseEffect");
         for (int i = 0; i < 6; i++) store.effectPoses.Add(go.Child("EffectPos" + i));
+        store.packages.Add(go.Child("NewbiePackage"));
         var exchange = go.Add<StoreKeySwitchButton>("KeysToCoins");
         exchange.keys = 30;
         exchange.receive = 3000;
@@ -145,6 +146,16 @@ public class ShopTests
         exchange.Click();
         Assert.Equal(10, PlayerData.MyKeys);
         Assert.Equal(3000, PlayerData.MyCoins);
+
+        store.CloseButton();
+        store.OpenButton(false);
+        store.PackageButton(0);
+        store.ExtraButton();
+        Host.Run(0.5f);
+        Assert.Equal(Vector3.one, store.transform.localScale);
+        Assert.True(store.coinsGroup.activeSelf && !store.keyGroup.activeSelf);
+        Assert.Equal(Vector3.one, store.packages[0].transform.localScale);
+        Assert.True(store.extraGroup.activeSelf);
     }
 
     [Fact]

@@ -137,6 +137,11 @@ public class DifficultySelector : MonoBehaviour
         AudioManager.OnAudioPlay("CharacterButton", 0.75f, 2f);
     }
 
+    public void OpenButton()
+    {
+        MenuManager.OnDifficulty(true);
+    }
+
     public void CloseButton()
     {
         MenuManager.OnDifficulty(false);

@@ -87,6 +87,11 @@ public class PotionButtonSwitch : MonoBehaviour {
 		thisButton.enabled = false;
 	}
 
+	public void OpenButton()
+	{
+		Manager.Level.OnOpenPotionBag(true);
+	}
+
 	void OnDisable()
 	{
 		Manager.Level._enemyTrun-= Handle_enemyTrun;

@@ -57,6 +57,11 @@ public class PotionShop : MonoBehaviour {
 		}
 	}
 
+	public void OpenButton()
+	{
+		PotionManager.OnOpenPotionShop (true);
+	}
+
 	public void CloseButton()
 	{
 		PotionManager.OnOpenPotionShop (false);

@@ -133,6 +133,11 @@ public class PetsGroup : MonoBehaviour
         }
     }
 
+    public void OpenButton()
+    {
+        PetsManager.OnOpenPetGroup(true);
+    }
+
     public void CloseButton()
     {
         PetsManager.OnOpenPetGroup(false);

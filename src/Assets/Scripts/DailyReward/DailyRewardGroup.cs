@@ -181,6 +181,11 @@ public class DailyRewardGroup : MonoBehaviour
         DailyRewardManager.SetDailyReward();
     }
 
+    public void OpenButton()
+    {
+        DailyRewardManager.OnDailyReward(true);
+    }
+
     public void CloseButton()
     {
         DailyRewardManager.OnDailyReward(false);

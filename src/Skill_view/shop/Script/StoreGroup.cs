@@ -153,6 +153,11 @@ public class StoreGroup : MonoBehaviour
     }
     #endregion
     #region Button
+    public void OpenButton(bool isShowKey)
+    {
+        MenuManager.OnStore(true, isShowKey);
+    }
+
     public void CloseButton()
     {
         MenuManager.OnStore(false, true);
@@ -250,6 +255,11 @@ public class StoreGroup : MonoBehaviour
         AudioManager.OnAudioPlay("Button01");
     }
 
+    public void PackageButton(int id)
+    {
+        MenuManager.OnOpenPackage(id);
+    }
+
     public void PackageCloseButton()
     {
         for (int i = 0; i < packages.Count; i++)
@@ -261,6 +271,11 @@ public class StoreGroup : MonoBehaviour
             }
         }
         AudioManager.OnAudioPlay("Button01");
+    }
+
+    public void ExtraButton()
+    {
+        MenuManager.OnExtraGroup(true);
     }
 
     public void ExtraCloseButton()

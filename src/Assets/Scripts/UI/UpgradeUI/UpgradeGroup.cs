@@ -102,6 +102,11 @@ public class UpgradeGroup : MonoBehaviour
         }
     }
 
+    public void OpenButton()
+    {
+        MenuManager.OnShowUpgrade(true);
+    }
+
     public void CloseButton()
     {
         AudioManager.OnAudioPlay("BagClose", 1, 1, false, 0);
