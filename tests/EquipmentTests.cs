@@ -59,7 +59,6 @@ public class EquipmentTests
             else if (field.FieldType == typeof(GameObject)) field.SetValue(upgrade, upgrade.gameObject.Child(field.Name));
         upgrade.effect = upgrade.gameObject.Add<ParticleSystem>("Effect");
         upgrade.nameColors = new Color[6];
-        scene.AddComponent<Shown>();
         for (int i = 0; i < 3; i++)
         {
             var slot = upgrade.gameObject.Image("UpgradeSlot" + i, "Upgrade");
@@ -92,6 +91,7 @@ public class EquipmentTests
         PlayerPrefs.SetString("slot1", "LongBow");
         scene.SetActive(true);
         Host.Run(0.5f);
+        GameObject.Find("Settings").GetComponent<MyPlayerSettings>().CharacterButton(true);
         var hero = GameObject.Find("Warrior").GetComponent<Players>();
         Assert.Equal(new Vector2(5, 10), hero.player.danmage);
 
@@ -135,6 +135,7 @@ public class EquipmentTests
         }
         scene.SetActive(true);
         Host.Run(0.5f);
+        GameObject.Find("Settings").GetComponent<MyPlayerSettings>().CharacterButton(true);
         upgrade.OpenButton();
 
         Move(bag[0], upgrade.upgradeSlots[0].transform);
@@ -158,11 +159,5 @@ public class EquipmentTests
         Assert.False(PlayerPrefs.HasKey("slot1") || PlayerPrefs.HasKey("slot2"));
         Assert.Equal("2", bag[0].star.sprite.name);
         Assert.Equal("CoolMask", PlayerPrefs.GetString("slot3"));
-    }
-
-    // The character screen comes up showing the warrior, as the carousel centres him.
-    class Shown : MonoBehaviour
-    {
-        void Start() { ScrollViewManager.OnScrollFinished(new ScrollInfos { name = "Warrior" }); }
     }
 }

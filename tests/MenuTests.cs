@@ -164,7 +164,8 @@ public class MenuTests
         SmallTipsManager._showNotEnough += (type, open) => notEnough = type;
         scene.SetActive(true);
         Host.Run(0.5f);
-        ScrollViewManager.OnScrollFinished(new ScrollInfos { name = "Archer" });
+        GameObject.Find("Settings").GetComponent<MyPlayerSettings>().CharacterButton(true);
+        heroes.MoveRightButton();
         Assert.Equal(Vector3.one, heroes.lockText.transform.localScale);
 
         PlayerData.SaveCoins(1999);
@@ -177,6 +178,9 @@ public class MenuTests
         Assert.Equal(0, PlayerData.MyCoins);
         Assert.Equal(1, PlayerPrefs.GetInt("ArcherisUnlock"));
         Assert.Equal(Vector3.zero, heroes.lockText.transform.localScale);
+        heroes.MoveLeftButton();
+        heroes.MoveLeftButton();
+        Assert.Equal("Warrior", heroes.thisInfos.name);
     }
 
     [Fact]
@@ -192,7 +196,6 @@ public class MenuTests
         Host.Run(0.5f);
         var settings = GameObject.Find("Settings").GetComponent<MyPlayerSettings>();
         var stats = GameObject.Find("Stats").GetComponent<PlayerInfoSwitch>();
-        ScrollViewManager.OnScrollFinished(new ScrollInfos { name = "Warrior" });
         settings.CharacterButton(true);
         settings.InfoButton();
         Assert.Equal("Stat Points: 2", stats.spText.text);

@@ -9,27 +9,30 @@ public class TutorialTests
         for (int i = 0; i < levels; i++) PlayerPrefs.SetInt("level" + i + "Finished", 1);
     }
 
-    // The level-up tip as the Menu scene holds it: the menu's buttons it locks, its pointing hands and its group.
-    static LevelUpTip LevelUpTip(GameObject scene)
+    // A tip as the Menu scene holds it: the menu's buttons it locks, its pointing hands and its group.
+    static T Tip<T>(GameObject scene, int buttons, int hands) where T : MonoBehaviour
     {
-        var tip = scene.Add<LevelUpTip>("LevelUpTip");
-        tip.buttons = new GameObject[18];
-        for (int i = 0; i < 18; i++)
+        var tip = scene.Add<T>(typeof(T).Name);
+        var parts = new GameObject[buttons + hands];
+        for (int i = 0; i < parts.Length; i++)
         {
-            tip.buttons[i] = tip.gameObject.Child("Button" + i);
-            tip.buttons[i].AddComponent<Button>();
-            tip.buttons[i].AddComponent<BoxCollider2D>();
+            parts[i] = tip.gameObject.Child(i < buttons ? "Button" + i : "Hand" + (i - buttons));
+            if (i < buttons)
+            {
+                parts[i].AddComponent<Button>();
+                parts[i].AddComponent<BoxCollider2D>();
+            }
+            else parts[i].SetActive(false);
         }
-        tip.hands = new GameObject[5];
-        for (int i = 0; i < 5; i++)
-        {
-            tip.hands[i] = tip.gameObject.Child("Hand" + i);
-            tip.hands[i].SetActive(false);
-        }
-        tip.group = tip.gameObject.Child("Group");
-        tip.group.SetActive(false);
+        typeof(T).GetField("buttons").SetValue(tip, parts[..buttons]);
+        typeof(T).GetField("hands").SetValue(tip, parts[buttons..]);
+        var group = tip.gameObject.Child("Group");
+        group.SetActive(false);
+        typeof(T).GetField("group").SetValue(tip, group);
         return tip;
     }
+
+    static LevelUpTip LevelUpTip(GameObject scene) { return Tip<LevelUpTip>(scene, 18, 5); }
 
     [Fact]
     public void TheLevelUpTipLeadsThroughSpendingAStatPointAndSavesItsFlag()
@@ -46,7 +49,6 @@ public class TutorialTests
         Assert.True(tip.buttons[4].GetComponent<Button>().enabled);
 
         var settings = GameObject.Find("Settings").GetComponent<MyPlayerSettings>();
-        ScrollViewManager.OnScrollFinished(new ScrollInfos { name = "Warrior" });
         settings.CharacterButton(true);
         Assert.True(tip.hands[1].activeSelf && !tip.hands[0].activeSelf);
         settings.InfoButton();
@@ -62,6 +64,30 @@ public class TutorialTests
         again.SetActive(true);
         Host.Run(0.5f);
         Assert.False(next.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheUnlockTipLeadsToTheNextHeroAndHisUnlockAndSavesItsFlag()
+    {
+        var scene = Host.Scene("Menu");
+        var heroes = scene.CharacterScreen();
+        var unlock = scene.Add<UnlockPlayerButton>("Unlock");
+        unlock.scrollSwitch = heroes;
+        var tip = Tip<UnlockPlayerTip>(scene, 21, 6);
+        Cleared(4);
+        scene.SetActive(true);
+        Host.Run(0.5f);
+        Assert.Equal(2000, PlayerData.MyCoins);
+        Assert.True(tip.group.activeSelf && tip.hands[0].activeSelf);
+
+        GameObject.Find("Settings").GetComponent<MyPlayerSettings>().CharacterButton(true);
+        Assert.True(tip.hands[1].activeSelf && tip.buttons[18].GetComponent<Button>().enabled);
+        heroes.MoveRightButton();
+        Assert.True(tip.hands[2].activeSelf && !tip.buttons[18].GetComponent<Button>().enabled);
+        unlock.ButtonClick();
+        Assert.True(tip.hands[4].activeSelf && !tip.hands[3].activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("ArcherisUnlock"));
+        Assert.Equal(1, HelpManager.HasUnlockPlayer);
     }
 
     [Fact]

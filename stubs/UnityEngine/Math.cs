@@ -144,6 +144,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
+        public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
     }
 
     public static class Random

@@ -31,6 +31,35 @@ public class PlayerScrollSwitch : MonoBehaviour
         {
             ScrollViewManager.OnScrollFinished(thisInfos);
         }  
+        else if (isOpen)
+        {
+            MoveTo(0);
+        }
+    }
+
+    public void MoveRightButton()
+    {
+        ScrollViewManager.OnScrollStart();
+        ScrollViewManager.OnMoveRight();
+        MoveTo(1);
+    }
+
+    public void MoveLeftButton()
+    {
+        ScrollViewManager.OnScrollStart();
+        MoveTo(-1);
+    }
+
+    //从选中的角色移动step个位置，放在屏幕中间
+    void MoveTo(int step)
+    {
+        int id = -1;
+        for (int i = 0; i < players.Length; i++)
+        {
+            if (players[i].gameObject.name == thisInfos.name) id = i;
+        }
+        id = Mathf.Clamp(id + step, 0, players.Length - 1);
+        ScrollViewManager.OnScrollFinished(new ScrollInfos { name = players[id].gameObject.name });
     }
 
     void Handle_scrollStart()
