@@ -124,6 +124,37 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void TheEquipTipFinishesWithTheFirstItemEquippedAndSavesItsFlag()
+    {
+        var scene = Screen(out var bag, out _);
+        Item("SwordOfWar", EquipType.Weapon, Characters.Warrior);
+        PlayerPrefs.SetString("slot0", "SwordOfWar");
+        PlayerPrefs.SetInt("level0Finished", 1);
+        var tip = scene.Add<EquipTip>("EquipTip");
+        tip.buttons = new GameObject[12];
+        for (int i = 0; i < 12; i++) tip.buttons[i] = tip.gameObject.Add<Button>("Button" + i).gameObject;
+        foreach (var part in new[] { "group", "hand1", "hand2", "hand3", "sellButton" })
+            typeof(EquipTip).GetField(part).SetValue(tip, tip.gameObject.Child(part));
+        var hand = scene.Add<EquipTipHand>("EquipTipHand");
+        hand.startSlot = bag[0].gameObject;
+        hand.weaponSlot = scene.transform.Find("UICamera/Weapon").gameObject;
+        hand.hand = hand.gameObject.Child("Hand");
+        hand.scrollBar = scene.Add<Scrollbar>("BagScrollbar").gameObject;
+        scene.SetActive(true);
+        Host.Run(0.5f);
+        Assert.True(tip.group.activeSelf && tip.hand1.activeSelf);
+        Assert.False(tip.buttons[7].GetComponent<Button>().enabled);
+        Assert.False(hand.scrollBar.GetComponent<Scrollbar>().enabled);
+
+        GameObject.Find("Settings").GetComponent<MyPlayerSettings>().CharacterButton(true);
+        Assert.False(tip.hand1.activeSelf);
+        Move(bag[0], GameObject.Find("Weapon").transform);
+        Assert.False(hand.gameObject.activeSelf);
+        Assert.Equal(1, HelpManager.HasFinishedEquip);
+        Assert.True(tip.hand2.activeSelf && tip.buttons[7].GetComponent<Button>().enabled);
+    }
+
+    [Fact]
     public void ThreeEqualItemsMergeIntoOneOfTheNextStarForItsPrice()
     {
         var scene = Screen(out var bag, out var upgrade);

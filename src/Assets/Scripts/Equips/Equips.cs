@@ -27,25 +27,26 @@ public class Equips : MonoBehaviour
         sell = ((int)colorType + 1) * 100;
     }
 
-    //装备到角色身上，槽位为拖入的槽
+    //装备到角色身上，槽位为拖入的槽；第一次装备完成装备教程
     public void EquipItem(Characters character)
     {
-        string slotName = InvertroyManager.targetSlot ? InvertroyManager.targetSlot.gameObject.name : equipType.ToString();
-        PlayerPrefs.SetString(character.ToString() + slotName, gameObject.name);
         foreach (PlayerEquips equips in PlayerEquipsOf(character))
         {
-            equips.SetEquip(this, slotName);
+            equips.SetEquip(this, InvertroyManager.targetSlot.gameObject.name);
+        }
+        if (HelpManager.HasFinishedEquip == 0)
+        {
+            HelpManager.HasFinishedEquip = 1;
+            HelpManager.OnFinishedEquipTip();
         }
     }
 
     //从角色身上取下，槽位为拖出的槽
     public void RemoveItem(Characters character)
     {
-        string slotName = InvertroyManager.selectSlot ? InvertroyManager.selectSlot.gameObject.name : equipType.ToString();
-        PlayerPrefs.DeleteKey(character.ToString() + slotName);
         foreach (PlayerEquips equips in PlayerEquipsOf(character))
         {
-            equips.RemoveEquip(this, slotName);
+            equips.RemoveEquip(this, InvertroyManager.selectSlot.gameObject.name);
         }
     }
 

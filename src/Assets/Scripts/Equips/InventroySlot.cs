@@ -20,11 +20,13 @@ public class InventroySlot : MonoBehaviour
         {
             InvertroyManager.SetSelectSlot(image, GetStar());
             image.color = Color.grey;
+            MenuManager.OnTapEquip(true);
         }
     }
 
     public void Up()
     {
+        MenuManager.OnTapEquip(false);
         InvertroyManager.SwitchItems();
         itemTip.Stop();
         image.color = Color.white;
