@@ -46,10 +46,10 @@ public class MenuTests
         var scene = Host.Scene("Menu");
         var (selector, levels) = LevelMap(scene);
         PlayerPrefs.SetInt("level0Finished", 1);
+        PlayerPrefs.SetInt("level1Finished", 1);
         scene.SetActive(true);
         Host.Run(0.5f);
-        Assert.Equal(new[] { "LevelClear", "LevelActivate", "LevelLocked" }, levels.ConvertAll(Sprite));
-        Assert.False(levels[2].GetComponent<Button>().enabled);
+        Assert.Equal(new[] { "LevelClear", "LevelClear", "LevelBoss" }, levels.ConvertAll(Sprite));
 
         TeamLevelManager.teamLevel = 25;
         selector.OpenButton();
@@ -64,7 +64,16 @@ public class MenuTests
         Assert.Equal(1, Manager.levelInfo.difficultyLevel);
         Assert.Equal("Normal", Sprite(GameObject.Find("DifficultyButton").transform));
         Assert.Equal(new[] { "LevelActivate", "LevelLocked", "LevelLocked" }, levels.ConvertAll(Sprite));
+        Assert.False(levels[2].GetComponent<Button>().enabled);
         Assert.False(selector.group.activeSelf);
+        Assert.Null(GameObject.Find("BossFire(Clone)"));
+
+        selector.OpenButton();
+        selector.NormalButton();
+        Host.Run(0.5f);
+        var markers = GameObject.Find("Stage").GetComponentsInChildren<Transform>();
+        Assert.Single(System.Array.FindAll(markers, m => m.name == "ActivateTip(Clone)"));
+        Assert.Single(System.Array.FindAll(markers, m => m.name == "BossFire(Clone)"));
     }
 
     [Fact]

@@ -134,10 +134,11 @@ public class RewardTests
     }
 
     [Fact]
-    public void AnArenaStaysLockedUntilItsLevelIsClearedNeedsKeysAndItsTriesAreRefreshed()
+    public void AnArenaStaysLockedUntilItsLevelIsClearedNeedsKeysAndItsTriesComeBackOnANewServerDay()
     {
         var scene = Host.Scene("Menu");
         var arena = Arena(scene);
+        var daily = Daily(scene);
         SmallTipType? tip = null;
         SmallTipsManager._showSmallTip += type => tip = type;
         scene.SetActive(true);
@@ -153,8 +154,15 @@ public class RewardTests
         arena.gameObject.SetActive(false);
         arena.gameObject.SetActive(true);
         Assert.True(arena.buttonMask.activeSelf);
-        ArenaManager.SetRefreshArena();
+        PlayerPrefs.SetInt("DailyID", 1);
+        SavedLastClaim(1);
+        daily.OpenButton();
         Assert.Equal("3", arena.timesText.text);
         Assert.False(arena.buttonMask.activeSelf);
+
+        daily.RewardButton();
+        PlayerData.SetChallengeTimes("Arena1");
+        daily.OpenButton();
+        Assert.Equal(2, PlayerData.GetChallengeTimes("Arena1"));
     }
 }

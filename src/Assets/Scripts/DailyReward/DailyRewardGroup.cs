@@ -116,6 +116,10 @@ public class DailyRewardGroup : MonoBehaviour
                     }
                     DailyRewardManager.ClearDailyReward();
                 }
+
+                //新的一天刷新竞技场的挑战次数
+                if (lastDate.Days <= 0) ArenaManager.ResetRefreshArena();
+                else if (!ArenaManager.HasRefreshArena()) ArenaManager.SetRefreshArena();
             }
 
             //加载每日奖励时要检查每一次是否增加了领取图标
