@@ -225,6 +225,35 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASkillIsRaisedALevelForItsStonesAndItsBattleMultiplierFollows()
+    {
+        var scene = Host.Scene("Menu");
+        scene.CharacterScreen();
+        ResourceType? notEnough = null;
+        SmallTipsManager._showNotEnough += (type, open) => notEnough = type;
+        PlayerData.SaveSkillStone(1);
+        scene.SetActive(true);
+        Host.Run(0.5f);
+        var settings = GameObject.Find("Settings").GetComponent<MyPlayerSettings>();
+        var skills = GameObject.Find("Skills").GetComponent<SkillUpgradeSwitch>();
+        settings.CharacterButton(true);
+        settings.SkillButton();
+        skills.SkillButton(1);
+        Assert.Equal("Lv.01", skills.infoSwitch.lv.text);
+
+        skills.UpgradeButton();
+        Assert.Equal(0, PlayerData.MySkillStone);
+        Assert.Equal("Lv.02", skills.infoSwitch.lv.text);
+        var hero = GameObject.Find("Warrior").GetComponent<Players>();
+        hero.player.SkillHit(SkillType.Skill01);
+        Assert.Equal(2f, hero.player.skillMult);
+
+        skills.UpgradeButton();
+        Assert.Equal(ResourceType.SkillStone, notEnough);
+        Assert.Equal(1, PlayerPrefs.GetInt("WarriorSkill01"));
+    }
+
+    [Fact]
     public void AMapChestCreditsItsRewardOncePerDifficulty()
     {
         var scene = Host.Scene("Menu");

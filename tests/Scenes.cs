@@ -169,6 +169,14 @@ static class Scenes
             stats.AddButtons[i].AddComponent<Button>();
         }
         stats.playerConnect = heroes.transform;
+
+        var skills = settings.characterSkill.transform.Find("Group").gameObject.Add<SkillUpgradeSwitch>("Skills");
+        skills.infoSwitch = skills.gameObject.AddComponent<SkillInfoSwitch>();
+        skills.infoSwitch.name = skills.gameObject.Add<Text>("Name");
+        skills.infoSwitch.info = skills.gameObject.Add<Text>("Info");
+        skills.infoSwitch.lv = skills.gameObject.Add<Text>("Lv");
+        skills.infoSwitch.icon = skills.gameObject.Image("Icon");
+        skills.infoSwitch.skillTip = skills.gameObject.Child("SkillTip");
         return heroes;
     }
 

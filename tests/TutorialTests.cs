@@ -9,7 +9,7 @@ public class TutorialTests
         for (int i = 0; i < levels; i++) PlayerPrefs.SetInt("level" + i + "Finished", 1);
     }
 
-    // A tip as the Menu scene holds it: the menu's buttons it locks, its pointing hands and its group.
+    // A tip as the Menu scene holds it: the menu's buttons it locks, its pointing hands (an array or tipHand1...) and its group.
     static T Tip<T>(GameObject scene, int buttons, int hands) where T : MonoBehaviour
     {
         var tip = scene.Add<T>(typeof(T).Name);
@@ -25,7 +25,8 @@ public class TutorialTests
             else parts[i].SetActive(false);
         }
         typeof(T).GetField("buttons").SetValue(tip, parts[..buttons]);
-        typeof(T).GetField("hands").SetValue(tip, parts[buttons..]);
+        if (typeof(T).GetField("hands") != null) typeof(T).GetField("hands").SetValue(tip, parts[buttons..]);
+        else for (int i = 0; i < hands; i++) typeof(T).GetField("tipHand" + (i + 1)).SetValue(tip, parts[buttons + i]);
         var group = tip.gameObject.Child("Group");
         group.SetActive(false);
         typeof(T).GetField("group").SetValue(tip, group);
@@ -88,6 +89,34 @@ public class TutorialTests
         Assert.True(tip.hands[4].activeSelf && !tip.hands[3].activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("ArcherisUnlock"));
         Assert.Equal(1, HelpManager.HasUnlockPlayer);
+    }
+
+    [Fact]
+    public void TheSkillStoneTipLeadsThroughASkillUpgradeAndSavesItsFlag()
+    {
+        var scene = Host.Scene("Menu");
+        scene.CharacterScreen();
+        var tip = Tip<SkillStoneTip>(scene, 19, 6);
+        tip.campButton = scene.Add<Button>("CampButton");
+        Cleared(3);
+        PlayerData.SaveSkillStone(1);
+        scene.SetActive(true);
+        Host.Run(0.5f);
+        Assert.True(tip.group.activeSelf && tip.tipHand1.activeSelf);
+        Assert.False(tip.buttons[18].GetComponent<Button>().enabled);
+
+        var settings = GameObject.Find("Settings").GetComponent<MyPlayerSettings>();
+        var skills = GameObject.Find("Skills").GetComponent<SkillUpgradeSwitch>();
+        settings.CharacterButton(true);
+        settings.SkillButton();
+        Assert.True(tip.tipHand3.activeSelf && !tip.tipHand2.activeSelf);
+        skills.SkillButton(1);
+        Assert.True(tip.tipHand4.activeSelf && tip.buttons[18].GetComponent<Button>().enabled);
+        skills.UpgradeButton();
+        Assert.True(tip.tipHand5.activeSelf && !tip.tipHand4.activeSelf);
+        Assert.True(HelpManager.HasFinishedSkillStoneTip());
+        skills.CloseButton();
+        Assert.True(tip.tipHand6.activeSelf && tip.buttons[3].GetComponent<Button>().enabled);
     }
 
     [Fact]
