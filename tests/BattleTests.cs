@@ -36,6 +36,32 @@ public class BattleTests
     }
 
     [Fact]
+    public void AnArchersArrowHitsOnHisAttackEventAndHisTurnEnds()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime() });
+        var archer = Scenes.Hero<Archer>(null, Characters.Archer);
+        archer.arrowSpawnPos = archer.gameObject.Child("ArrowSpawnPos").transform;
+        archer.arrow = Engine.Prefab("Arrow").transform;
+        archer.starGlow = archer.gameObject.Add<ParticleSystem>("StarGlow");
+        archer.powerUpGlow = archer.gameObject.Add<ParticleSystem>("PowerUpGlow");
+        archer.GetComponentInChildren<SkeletonAnimation>().events.Add(new Spine.Event { animation = "Attack", name = "Attack", Int = 1 });
+        Engine.AddResource("Players/Archer", archer.gameObject);
+        PlayerPrefs.SetString("Creator0", "Archer");
+        PlayerPrefs.SetInt("isInitPlayer", 1);
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+        var enemy = GameObject.FindGameObjectWithTag("Enemy").GetComponent<Enemys>();
+        Assert.IsType<Archer>(hero);
+
+        Scenes.Drag(hero.gameObject, enemy.transform.position);
+        Host.Run(5);
+        Assert.True(enemy.hp < 300);
+        Assert.True(hero.player.hp < hero.player.hpMax);
+        Assert.Contains(hero.gameObject, GameObject.Find("PlayerManager").GetComponent<PlayerManager>().playerActivates);
+    }
+
+    [Fact]
     public void TheFloorsLastEnemyDropsItsRewardsAndTheNextFloorSpawnsOnThePlayersTurnUntilTheLevelIsWon()
     {
         var scene = Scenes.Level(new List<GameObject> { Slime(1) }, new List<GameObject> { Slime(1), Slime(1) });
@@ -207,26 +233,28 @@ public class BattleTests
     public void TheBattlePetActsBetweenTheEnemyTurnAndThePlayerTurn()
     {
         var scene = Scenes.Level(new List<GameObject> { Slime(100000) });
-        var pet = Engine.Prefab("FaerieDragon").AddComponent<FaerieDragonPet>();
+        var pet = Engine.Prefab("WolfBabe").AddComponent<WolfBabe>();
         pet.ani = pet.gameObject.Add<SkeletonAnimation>("Spine");
+        foreach (var e in new[] { "MoveToTarget", "Attack", "MoveBack" }) pet.ani.events.Add(new Spine.Event { animation = "Attack", name = e });
         pet.star = pet.gameObject.Add<SpriteRenderer>("Star");
         pet.defaultDanmage = new Vector2(20, 30);
-        Engine.AddResource("Pets/FaerieDragon", pet.gameObject);
+        Engine.AddResource("Pets/WolfBabe", pet.gameObject);
         scene.Add<PetCreator>("PetCreator").targetPos = scene.transform;
-        PetsManager.SetTargetPet(PetsType.FaerieDragon);
+        PetsManager.SetTargetPet(PetsType.WolfBabe);
         PetsManager.SetPetSlot(PetSlotType.PetSlot1);
         scene.SetActive(true);
         Host.Run(1);
         var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
-        Assert.NotNull(GameObject.Find("FaerieDragon(Clone)"));
-        float hpAtPetTurn = 0, hpAtPlayerTurn = 0;
-        PetsManager._petTurn += () => hpAtPetTurn = hero.player.hp;
-        Manager.Level._playerTrun += () => hpAtPlayerTurn = hero.player.hp;
+        var enemy = GameObject.FindGameObjectWithTag("Enemy").GetComponent<Enemys>();
+        Assert.NotNull(GameObject.Find("WolfBabe(Clone)"));
+        float heroHpAtPetTurn = 0, enemyHpAtPetTurn = 0, enemyHpAtPlayerTurn = 0;
+        PetsManager._petTurn += () => (heroHpAtPetTurn, enemyHpAtPetTurn) = (hero.player.hp, enemy.hp);
+        Manager.Level._playerTrun += () => enemyHpAtPlayerTurn = enemy.hp;
 
-        Scenes.Drag(hero.gameObject, GameObject.FindGameObjectWithTag("Enemy").transform.position);
+        Scenes.Drag(hero.gameObject, enemy.transform.position);
         Host.Run(5);
-        Assert.True(hpAtPetTurn > 0 && hpAtPetTurn < hero.player.hpMax);
-        Assert.True(hpAtPlayerTurn > hpAtPetTurn);
+        Assert.True(heroHpAtPetTurn > 0 && heroHpAtPetTurn < hero.player.hpMax);
+        Assert.True(enemyHpAtPlayerTurn < enemyHpAtPetTurn);
     }
 
     [Fact]

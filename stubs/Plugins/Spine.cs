@@ -1,27 +1,29 @@
 // Stand-in for Spine 2.x (spine-unity's SkeletonRenderer/SkeletonAnimation and the runtime types that src/ names).
-// No animation data exists, so each animation plays for a fixed short time: Start when it begins, one Event named
-// after the animation at its middle, Complete at its end (each loop), End when it is replaced or ends, then the
-// queued AddAnimation. AnimationState.ToString() gives the current animations' names, Event.ToString() the event's.
+// No animation data exists, so each animation plays for a fixed short time: Start when it begins, its events spread
+// evenly across its time, Complete at its end (each loop), End when it is replaced or ends, then the queued
+// AddAnimation. The events of an animation are those that the prefab's builder gave in SkeletonAnimation.events
+// (the skeleton's data), else one Event named after the animation at its middle. AnimationState.ToString() gives
+// the current animations' names, Event.ToString() the event's.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace Spine
 {
-    public class Skin { public string name; }
-    public class Attachment { }
-    public class RegionAttachment : Attachment { }
-    public class MeshAttachment : Attachment { }
-    public class SkinnedMeshAttachment : Attachment { }
-    public class BoundingBoxAttachment : Attachment { }
+    public class Skin { }
+    public class RegionAttachment { }
+    public class MeshAttachment { }
+    public class SkinnedMeshAttachment { }
+    public class BoundingBoxAttachment { }
     public class AtlasPage { }
 
+    /// <summary>An event of the skeleton's data: the animation that holds it, its name, Int and String.</summary>
+    [System.Serializable]
     public class Event
     {
-        readonly string name;
+        public string animation, name;
         public int Int;
         public string String;
-        internal Event(string name) { this.name = name; }
         public override string ToString() { return name; }
     }
 
@@ -29,10 +31,9 @@ namespace Spine
     {
         public float R = 1, G = 1, B = 1, A = 1;
         public bool FlipX;
-        public Skin Skin { get; private set; }
         /// <summary>Attachment name by slot, as SetAttachment left them.</summary>
         public readonly Dictionary<string, string> attachments = new Dictionary<string, string>();
-        public void SetSkin(string skinName) { Skin = new Skin { name = skinName }; }
+        public void SetSkin(string skinName) { }
         public void SetAttachment(string slotName, string attachmentName) { attachments[slotName] = attachmentName; }
     }
 
@@ -57,9 +58,11 @@ namespace Spine
         public event EventDelegate Event;
         public event CompleteDelegate Complete;
 
-        public float timeScale = 1;
+        readonly List<Event> events;
         readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
         readonly Dictionary<int, List<TrackEntry>> queue = new Dictionary<int, List<TrackEntry>>();
+
+        internal AnimationState(List<Event> events) { this.events = events; }
 
         TrackEntry GetCurrent(int trackIndex)
         {
@@ -117,12 +120,18 @@ namespace Spine
                 var entry = GetCurrent(track);
                 if (entry == null) continue;
                 float before = entry.time;
-                entry.time += dt * timeScale;
+                entry.time += dt;
+                var raised = events.FindAll(e => e.animation == entry.name);
+                if (raised.Count == 0) raised.Add(new Event { animation = entry.name, name = entry.name });
                 for (int loop = 0; loop * Duration <= entry.time && GetCurrent(track) == entry; loop++)
                 {
                     if (loop > 0 && !entry.loop) break;
-                    float mid = loop * Duration + Duration / 2, end = (loop + 1) * Duration;
-                    if (before < mid && entry.time >= mid && Event != null) Event(this, track, new Event(entry.name));
+                    float end = (loop + 1) * Duration;
+                    for (int i = 0; i < raised.Count && GetCurrent(track) == entry; i++)
+                    {
+                        float at = loop * Duration + Duration * (i + 1) / (raised.Count + 1);
+                        if (before < at && entry.time >= at && Event != null) Event(this, track, raised[i]);
+                    }
                     if (GetCurrent(track) != entry) break;
                     if (before < end && entry.time >= end)
                     {
@@ -162,8 +171,10 @@ public class SkeletonRenderer : MonoBehaviour
 public class SkeletonAnimation : SkeletonRenderer
 {
     public float timeScale = 1;
+    /// <summary>The events of the skeleton's animations, in order (its data, given by the prefab's builder).</summary>
+    public List<Spine.Event> events = new List<Spine.Event>();
     [System.NonSerialized] Spine.AnimationState m_state;
-    public Spine.AnimationState state { get { return m_state ?? (m_state = new Spine.AnimationState()); } }
+    public Spine.AnimationState state { get { return m_state ?? (m_state = new Spine.AnimationState(events)); } }
 
     void Update() { state.Update(Time.deltaTime * timeScale); }
 }
