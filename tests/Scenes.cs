@@ -11,7 +11,7 @@ static class Scenes
     {
         var go = parent == null ? Engine.Prefab(name ?? character.ToString()) : parent.Child(name ?? character.ToString());
         go.tag = "Player";
-        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<Collider2D>();
         go.AddComponent<CharacterLocalization>();
         var group = go.Child("SwitchGroup");
         group.Child("Shadow");
@@ -44,7 +44,7 @@ static class Scenes
     {
         var go = Engine.Prefab(name);
         go.tag = "Enemy";
-        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<Collider2D>();
         go.AddComponent<CharacterLocalization>();
         var group = go.Child("SwitchGroup");
         var slider = group.Add<HpSlider>("HpSlider");
@@ -121,7 +121,7 @@ static class Scenes
         {
             var slot = team.gameObject.Child("Creator" + i);
             slot.tag = "PlayerCreator";
-            slot.AddComponent<BoxCollider2D>();
+            slot.AddComponent<Collider2D>();
             slot.transform.position = new Vector3(-3 - 2 * i, 0, 0);
             team.creators.Add(slot);
             team.activatePlayers.Add(null);
@@ -218,7 +218,7 @@ static class Scenes
         {
             icons[i] = bar.gameObject.Image("Skill" + (i + 1));
             icons[i].tag = "Skill";
-            icons[i].gameObject.AddComponent<BoxCollider2D>();
+            icons[i].gameObject.AddComponent<Collider2D>();
             icons[i].transform.localPosition = new Vector3(2 * i - 2, 3, 0);
         }
         bar.skill01 = icons[0];

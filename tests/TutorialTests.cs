@@ -20,7 +20,7 @@ public class TutorialTests
             if (i < buttons)
             {
                 parts[i].AddComponent<Button>();
-                parts[i].AddComponent<BoxCollider2D>();
+                parts[i].AddComponent<Collider2D>();
             }
             else parts[i].SetActive(false);
         }

@@ -3,10 +3,7 @@ using System;
 
 namespace cn.bmob.exception
 {
-    public class BmobException : Exception
-    {
-        public BmobException(string message) : base(message) { }
-    }
+    public class BmobException : Exception { }
 }
 
 namespace cn.bmob.tools

@@ -26,8 +26,8 @@ namespace Holoville.HOTween
 {
     public enum EaseType
     {
-        Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuad, EaseOutQuad, EaseInOutQuad,
-        EaseOutQuint, EaseInBack, EaseOutBack, EaseOutBounce, EaseOutElastic
+        Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuad, EaseOutQuad,
+        EaseOutQuint, EaseInBack, EaseOutBack, EaseOutBounce
     }
 
     public enum LoopType { Restart, Yoyo }
@@ -148,7 +148,6 @@ namespace Holoville.HOTween
                 case EaseType.EaseInOutSine: return (float)(-0.5 * (Math.Cos(Math.PI * t) - 1));
                 case EaseType.EaseInQuad: return t * t;
                 case EaseType.EaseOutQuad: return -t * (t - 2);
-                case EaseType.EaseInOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
                 case EaseType.EaseOutQuint: { float u = t - 1; return u * u * u * u * u + 1; }
                 case EaseType.EaseInBack: return t * t * (2.70158f * t - 1.70158f);
                 case EaseType.EaseOutBack: { float u = t - 1; return u * u * (2.70158f * u + 1.70158f) + 1; }
@@ -157,7 +156,6 @@ namespace Holoville.HOTween
                     if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
                     if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
                     t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-                case EaseType.EaseOutElastic: return ElasticOut(t);
                 default: return t;
             }
         }

@@ -12,11 +12,10 @@ public static class uMeng
 public static class MyGameCenter
 {
     public static long FightingCapacity { get; private set; }
-    public static int HighestLevel { get; private set; }
 
     public static void ShowLeaderboard() { Debug.Log("Game Center: leaderboard shown"); }
     public static void ReportFightingCapacity(long value) { FightingCapacity = value; Debug.Log("Game Center: fighting capacity " + value); }
-    public static void ReportHighestLevel(int level) { HighestLevel = level; Debug.Log("Game Center: highest level " + level); }
+    public static void ReportHighestLevel(int level) { Debug.Log("Game Center: highest level " + level); }
 }
 
 /// <summary>iTween's ShakePosition: the object shakes within the amount for the given seconds, then is put back.</summary>

@@ -228,8 +228,7 @@ namespace UnityEngine
             foreach (var c in coroutines.ToList())
             {
                 if (c.owner != owner) continue;
-                bool match = which == null || which == c || c.stack.Contains(which as IEnumerator)
-                    || (which is string && c.stack.Last().GetType().Name.Contains("<" + which + ">"));
+                bool match = which == null || c.stack.Last().GetType().Name.Contains("<" + which + ">");
                 if (match) { c.done = true; coroutines.Remove(c); }
             }
         }

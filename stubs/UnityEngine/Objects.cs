@@ -194,8 +194,6 @@ namespace UnityEngine
         public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
 
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
@@ -227,8 +225,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Engine.Call(this, methodName, null));
         }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
@@ -326,7 +322,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 target)
         {
             Vector3 f = (target - position).normalized;

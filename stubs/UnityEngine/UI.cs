@@ -29,7 +29,6 @@ namespace UnityEngine.UI
     public class Button : Selectable { }
     public class Toggle : Selectable { public bool isOn; }
     public class Slider : Selectable { public float value; }
-    public class Scrollbar : Selectable { public float value; }
+    public class Scrollbar : Selectable { }
     public class ScrollRect : EventSystems.UIBehaviour { }
-    public class Shadow : EventSystems.UIBehaviour { }
 }
