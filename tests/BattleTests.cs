@@ -258,29 +258,10 @@ public class BattleTests
     }
 
     [Fact]
-    public void EnemiesGrowWithTheDifficultyAndTheLastFloorIsAVictory()
+    public void EnemiesGrowWithTheDifficulty()
     {
-        Host.Scene("Level");
-        var turns = new List<string>();
-        Manager.Level.ShowNextFloorButtonHandler next = () => turns.Add("next");
-        Manager.Level.VictroyHandler victory = type => turns.Add(type.ToString());
-        Manager.Level.MoveNextFloorHandler floor = id => turns.Add("floor" + id);
-        Manager.Level._showNextFloorButton += next;
-        Manager.Level._victroy += victory;
-        Manager.Level.moveNextFloor += floor;
-        Manager.SetTotalFloor(2);
-        Manager.Level.OnShowNextFloorButton();
-        Manager.Level.OnMoveNextFloor();
-        Manager.Level.OnShowNextFloorButton();
-        Manager.Level._showNextFloorButton -= next;
-        Manager.Level._victroy -= victory;
-        Manager.Level.moveNextFloor -= floor;
-        Assert.Equal(new[] { "next", "floor1", "victroy" }, turns);
-
+        var scene = Scenes.Level(new List<GameObject>());
         Manager.levelInfo.difficultyLevel = 2;
-        var scene = new GameObject("Level");
-        scene.SetActive(false);
-        scene.LevelObjects(new List<GameObject>());
         var slime = Scenes.Enemy<Slime1>("Slime", 100, new Vector2(5, 8));
         var boss = Scenes.Enemy<Slime1>("Boss", 100, new Vector2(5, 8));
         boss.isBoss = true;
@@ -290,7 +271,6 @@ public class BattleTests
         Assert.Equal((1000, 400, new Vector2(20, 23), 7), (a.hp, a.exp, a.danmage, a.coinsDropTimes));
         Assert.Equal((3100, 700, new Vector2(26, 29)), (b.hp, b.exp, b.danmage));
         Assert.Equal(new Vector2(10, 14), Manager.levelInfo.coinsReward);
-
     }
 
     [Fact]

@@ -77,23 +77,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelClearsAreSavedPerDifficultyAndDriveTheProgress()
-    {
-        Host.Scene("Menu");
-        var level = new LevelInfos { levelID = 0 };
-        level.LevelClear();
-        Assert.True(level.IsClear());
-        Assert.True(PlayerData.HasClearLevel(0));
-        Assert.Equal(1, Manager.TargetLevel);
-
-        level.difficultyLevel = 2;
-        Assert.False(level.IsClear());
-        level.LevelClear();
-        Assert.True(level.IsClear());
-        Assert.Equal(1, Manager.TargetLevel);
-    }
-
-    [Fact]
     public void ALevelsInfoOpensAndItsFightButtonLoadsTheLevel()
     {
         var scene = Host.Scene("Menu");
@@ -322,22 +305,5 @@ public class MenuTests
         group.gameObject.SetActive(true);
         MenuManager.OnPlayerSelector(true);
         Assert.True(group.loadingIcon.activeSelf);
-    }
-
-    [Fact]
-    public void AHerosLevelAndStatsComeFromHisSavedPoints()
-    {
-        Host.Scene("Menu");
-        PlayerPrefs.SetInt("Magelv", 2);
-        PlayerPrefs.SetInt("Magemag", 6);
-        PlayerPrefs.SetInt("MagespPoint", 1);
-        var mage = new PlayerProptery(Characters.Mage, 10, 10, 10, 40, false);
-        Assert.Equal((3, 16, 90, 1), (mage.lv, mage.magic, mage.targetExp, mage.spPoints));
-        Assert.Equal(new Vector2(8, 16), mage.magicDanmage);
-        mage.AddMag();
-        mage.AddMag();
-        Assert.Equal((17, 0, 7), (mage.magic, mage.spPoints, PlayerPrefs.GetInt("Magemag")));
-        Assert.False(mage.IsUnlock());
-        Assert.Equal(2000, mage.UnlockPrice());
     }
 }

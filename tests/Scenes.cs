@@ -12,7 +12,9 @@ static class Scenes
         var go = parent == null ? Engine.Prefab(name ?? character.ToString()) : parent.Child(name ?? character.ToString());
         go.tag = "Player";
         go.AddComponent<Collider2D>();
-        go.AddComponent<CharacterLocalization>();
+        var localization = go.AddComponent<CharacterLocalization>();
+        for (int i = 1; i <= 3; i++)
+            localization.skillSet.Add(new SkillInfos { skillName = "Skill0" + i, SkillInfo = "", icon = Resources.Load<Sprite>("Sprites/" + character + "Skill0" + i), localizations = new List<SkillLocalizations>() });
         var group = go.Child("SwitchGroup");
         group.Child("Shadow");
         group.Add<ParticleSystem>("TargetGreen");
@@ -138,6 +140,7 @@ static class Scenes
         heroes.gameObject.Hero<warrior>(Characters.Warrior);
         heroes.gameObject.Hero<Archer>(Characters.Archer);
         heroes.lockText = heroes.gameObject.Child("LockText");
+        Engine.AddResource("Players/Warrior", Hero<warrior>(null, Characters.Warrior).gameObject);
 
         var settings = scene.Add<MyPlayerSettings>("Settings");
         var go = settings.gameObject;

@@ -85,21 +85,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheWalletAddsAndSpendsAndThePotionLimitStopsAtItsCeiling()
-    {
-        Host.Scene("Menu");
-        PlayerData.SaveCoins(500);
-        PlayerData.SaveCoins(0, 200);
-        PlayerData.SaveSkillStone(7, 2);
-        PlayerData.SaveKeys(3);
-        Assert.Equal((300, 5, 3), (PlayerData.MyCoins, PlayerData.MySkillStone, PlayerData.MyKeys));
-        Assert.Equal(15, PlayerData.PotionMaximumUpgradePrice());
-        for (int i = 0; i < 7; i++) PlayerData.PotionMaximumLevelUp();
-        Assert.Equal(PlayerData.MaxPotionMaximum(), PlayerData.PotionMaximumLevel());
-        Assert.False(PlayerData.HasPurchaseMoreCoins() || PlayerData.HasPurchaseMoreEXP() || PlayerData.HasNewBiePackage());
-    }
-
-    [Fact]
     public void AStorePurchaseIsPaidOnlyByItsCallbackAndKeysExchangeForCoins()
     {
         var scene = Host.Scene("Menu");

@@ -7,9 +7,29 @@ public static class PlayerData
     const int potionMaximumMax = 10;
     const int challengeTimes = 3;
 
-    public static int MyCoins { get { return PlayerPrefs.GetInt("MyCoins"); } }
-    public static int MyKeys { get { return PlayerPrefs.GetInt("MyKeys"); } }
-    public static int MySkillStone { get { return PlayerPrefs.GetInt("MySkillStone"); } }
+    public static int MyCoins
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("MyCoins");
+        }
+    }
+
+    public static int MyKeys
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("MyKeys");
+        }
+    }
+
+    public static int MySkillStone
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("MySkillStone");
+        }
+    }
 
     public static void SaveCoins(int add, int cost = 0)
     {
@@ -53,23 +73,47 @@ public static class PlayerData
         PlayerPrefs.SetInt("PotionMaximumLevel", PlayerPrefs.GetInt("PotionMaximumLevel") + 1);
     }
 
-    public static void PurchaseNewbiePackage() { PlayerPrefs.SetInt("NewbiePackage", 1); }
-    public static bool HasNewBiePackage() { return PlayerPrefs.GetInt("NewbiePackage") == 1; }
+    public static void PurchaseNewbiePackage()
+    {
+        PlayerPrefs.SetInt("NewbiePackage", 1);
+    }
 
-    public static void PurchaseMoreCoins() { PlayerPrefs.SetInt("MoreCoins", 1); }
-    public static bool HasPurchaseMoreCoins() { return PlayerPrefs.GetInt("MoreCoins") == 1; }
+    public static bool HasNewBiePackage()
+    {
+        return PlayerPrefs.GetInt("NewbiePackage") == 1;
+    }
+
+    public static void PurchaseMoreCoins()
+    {
+        PlayerPrefs.SetInt("MoreCoins", 1);
+    }
+
+    public static bool HasPurchaseMoreCoins()
+    {
+        return PlayerPrefs.GetInt("MoreCoins") == 1;
+    }
 
     public static void PurchaseMoreExp()
     {
         PlayerPrefs.SetInt("MoreExp", 1);
         Manager.ExpMult = 1;
     }
-    public static bool HasPurchaseMoreEXP() { return PlayerPrefs.GetInt("MoreExp") == 1; }
 
-    public static bool HasPurchaseAutoAttackFaster() { return PlayerPrefs.GetInt("AutoAttackFaster") == 1; }
+    public static bool HasPurchaseMoreEXP()
+    {
+        return PlayerPrefs.GetInt("MoreExp") == 1;
+    }
+
+    public static bool HasPurchaseAutoAttackFaster()
+    {
+        return PlayerPrefs.GetInt("AutoAttackFaster") == 1;
+    }
 
     //竞技场积分
-    public static int GetArenaPoints() { return PlayerPrefs.GetInt("ArenaPoints"); }
+    public static int GetArenaPoints()
+    {
+        return PlayerPrefs.GetInt("ArenaPoints");
+    }
 
     public static void SetArenaPoints(int add, int cost)
     {
@@ -77,7 +121,10 @@ public static class PlayerData
     }
 
     //竞技场剩余挑战次数
-    public static int GetChallengeTimes(string arena) { return PlayerPrefs.GetInt(arena + "ChallengeTimes"); }
+    public static int GetChallengeTimes(string arena)
+    {
+        return PlayerPrefs.GetInt(arena + "ChallengeTimes");
+    }
 
     public static void SetChallengeTimes(string arena)
     {

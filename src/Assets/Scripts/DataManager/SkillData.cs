@@ -18,25 +18,13 @@ public class SkillData
         skill = 1 + level * 0.5f;
         int playerLevel = 1 + PlayerPrefs.GetInt(character.ToString() + PlayerKeyType.lv.ToString());
         isLock = playerLevel < unlockLevels[(int)type];
-        name = type.ToString();
-        info = string.Empty;
-        spriteName = character.ToString() + type.ToString();
 
+        //技能名称、说明和图标来自角色预设
         GameObject prefab = Resources.Load<GameObject>("Players/" + character.ToString());
-        if (prefab && type != SkillType.none)
-        {
-            CharacterLocalization localization = prefab.GetComponent<CharacterLocalization>();
-            if (localization && localization.skillSet.Count >= (int)type)
-            {
-                SkillInfos infos = localization.skillSet[(int)type - 1];
-                infos.Init();
-                name = infos.skillName;
-                info = infos.SkillInfo;
-                if (infos.icon)
-                {
-                    spriteName = infos.icon.name;
-                }
-            }
-        }
+        SkillInfos infos = prefab.GetComponent<CharacterLocalization>().skillSet[(int)type - 1];
+        infos.Init();
+        name = infos.skillName;
+        info = infos.SkillInfo;
+        spriteName = infos.icon.name;
     }
 }

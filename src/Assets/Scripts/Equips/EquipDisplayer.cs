@@ -10,29 +10,28 @@ public class EquipDisplayer : MonoBehaviour
 
     public void Display(Equips equip, int star)
     {
-        int modValue = equip.colorType == EquipColorType.Yellow || equip.colorType == EquipColorType.Red ? 3 : 2;
         ExtraProperty p = equip.propertys;
         string info = string.Empty;
         if (p.danmage.x > 0)
-            info += "ATK " + (p.danmage.x + star * modValue) + " - " + (p.danmage.y + star * modValue) + "\n";
+            info += "ATK " + p.danmage.x + " - " + p.danmage.y + "\n";
         if (p.magicDanmage.x > 0)
-            info += "MAG ATK " + (p.magicDanmage.x + star * modValue) + " - " + (p.magicDanmage.y + star * modValue) + "\n";
+            info += "MAG ATK " + p.magicDanmage.x + " - " + p.magicDanmage.y + "\n";
         if (p.hp > 0)
-            info += "HP +" + (p.hp + modValue * 5 * star) + "\n";
+            info += "HP +" + p.hp + "\n";
         if (p.str > 0)
-            info += "STR +" + (p.str + modValue * star) + "\n";
+            info += "STR +" + p.str + "\n";
         if (p.agi > 0)
-            info += "AGI +" + (p.agi + modValue * star) + "\n";
+            info += "AGI +" + p.agi + "\n";
         if (p.mag > 0)
-            info += "MAG +" + (p.mag + modValue * star) + "\n";
+            info += "MAG +" + p.mag + "\n";
         if (p.sta > 0)
-            info += "STA +" + (p.sta + modValue * star) + "\n";
+            info += "STA +" + p.sta + "\n";
         if (p.cirtRate > 0)
-            info += "CRIT +" + p.cirtRate * star + "%\n";
+            info += "CRIT +" + p.cirtRate + "%\n";
         if (p.expMult > 0)
-            info += "EXP +" + (p.expMult + 5 * star) + "%\n";
+            info += "EXP +" + p.expMult + "%\n";
         icon.sprite = equip.GetComponent<Image>().sprite;
-        nameText.text = equip.name + (star > 0 ? " +" + star : "");
+        nameText.text = equip.name;
         infoText.text = info.TrimEnd('\n');
     }
 }

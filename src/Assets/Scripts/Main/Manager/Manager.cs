@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 
 //一局游戏的数据和关卡事件
 public static class Manager
@@ -51,7 +50,15 @@ public static class Manager
 
     public static List<GameObject> players(string name)
     {
-        return Object.FindObjectsOfType<Players>().Where(p => p.gameObject.name == name).Select(p => p.gameObject).ToList();
+        List<GameObject> list = new List<GameObject>();
+        foreach (Players player in Object.FindObjectsOfType<Players>())
+        {
+            if (player.gameObject.name == name)
+            {
+                list.Add(player.gameObject);
+            }
+        }
+        return list;
     }
 
     //设置总层数，新的一局从第一层开始
