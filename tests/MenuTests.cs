@@ -5,46 +5,13 @@ using Xunit;
 
 public class MenuTests
 {
-    // The level map: three level buttons in a chain, the difficulty panel and its button.
-    static (DifficultySelector, List<LevelButton>) LevelMap(GameObject scene)
-    {
-        var stage = scene.Add<StageManager>("Stage");
-        stage.activateTip = Engine.Prefab("ActivateTip");
-        stage.activateTip.AddComponent<SpriteRenderer>();
-        stage.activateTip.AddComponent<ActivateAni>();
-        stage.bossFire = Engine.Prefab("BossFire");
-        scene.Child("LinesRoot");
-        var buttons = new List<LevelButton>();
-        for (int i = 0; i < 3; i++)
-        {
-            var button = stage.gameObject.Image("Level" + i, "LevelLocked").gameObject;
-            button.AddComponent<Button>();
-            var level = button.AddComponent<LevelButton>();
-            level.infos.levelType = i == 2 ? LevelInfos.LevelType.Boss : LevelInfos.LevelType.Normal;
-            if (i > 0) level.lastLevel = buttons[i - 1].gameObject;
-            buttons.Add(level);
-        }
-        scene.Image("DifficultyButton", "Easy");
-        var selector = scene.Add<DifficultySelector>("DifficultySelector");
-        var go = selector.gameObject;
-        selector.group = go.Child("Group");
-        selector.backGround = go.Image("BackGround");
-        selector.teamLevelText = go.Add<Text>("TeamLevel");
-        selector.hardButton1 = go.Add<Button>("Hard1");
-        selector.hardButton2 = go.Add<Button>("Hard2");
-        selector.hardButton3 = go.Add<Button>("Hard3");
-        selector.lock1 = go.Child("Lock1"); selector.lock2 = go.Child("Lock2"); selector.lock3 = go.Child("Lock3");
-        selector.tip1 = go.Child("Tip1"); selector.tip2 = go.Child("Tip2"); selector.tip3 = go.Child("Tip3");
-        return (selector, buttons);
-    }
-
     static string Sprite(Component c) { return c.GetComponent<Image>().sprite.name; }
 
     [Fact]
     public void TheLevelMapShowsEachLevelsStateForTheChosenDifficulty()
     {
         var scene = Host.Scene("Menu");
-        var (selector, levels) = LevelMap(scene);
+        var (selector, levels) = scene.LevelMap();
         PlayerPrefs.SetInt("level0Finished", 1);
         PlayerPrefs.SetInt("level1Finished", 1);
         scene.SetActive(true);
@@ -80,7 +47,7 @@ public class MenuTests
     public void ALevelsInfoOpensAndItsFightButtonLoadsTheLevel()
     {
         var scene = Host.Scene("Menu");
-        var (_, levels) = LevelMap(scene);
+        var (_, levels) = scene.LevelMap();
         var info = scene.Add<LevelInfosManager>("LevelInfos");
         info.gameObject.AddComponent<RectTransform>();
         foreach (var field in typeof(LevelInfosManager).GetFields())
@@ -240,7 +207,7 @@ public class MenuTests
     public void AMapChestCreditsItsRewardOncePerDifficulty()
     {
         var scene = Host.Scene("Menu");
-        var (selector, levels) = LevelMap(scene);
+        var (selector, levels) = scene.LevelMap();
         var chest = scene.Image("Chest1", "SmallChest").gameObject;
         chest.AddComponent<Button>();
         var button = chest.AddComponent<ChestRewardButton>();
@@ -279,6 +246,7 @@ public class MenuTests
     public void CombatPowerAndTeamLevelComeFromTheHeroesAndAreReported()
     {
         var scene = Host.Scene("Menu");
+        scene.CharacterScreen();
         var group = scene.Add<CombatGroup>("CombatGroup");
         group.combatPowerText = group.gameObject.Add<Text>("Power");
         group.leaderText = group.gameObject.Add<Text>("Leader");
@@ -287,23 +255,28 @@ public class MenuTests
         scene.Add<Text>("TeamLevelText");
         PlayerPrefs.SetInt("Warriorlv", 5);
         PlayerPrefs.SetInt("Warriorstr", 4);
-        var heroes = new List<GameObject>();
-        foreach (var c in new[] { Characters.Warrior, Characters.Archer, Characters.Mage, Characters.Assassin })
-            heroes.Add(scene.Hero<Players>(c).gameObject);
+        var team = scene.Team();
+        Engine.AddResource("UI/Locked", Engine.Prefab("Locked"));
+        var heroes = new[] { Characters.Warrior, Characters.Archer, Characters.Mage, Characters.Assassin };
+        for (int i = 0; i < heroes.Length; i++)
+        {
+            team.gameObject.Hero<Players>(heroes[i]);
+            if (i < 3) PlayerPrefs.SetString("Creator" + i, heroes[i].ToString());
+        }
         scene.SetActive(true);
 
-        TeamLevelManager.SetTeamLevel(heroes);
-        Assert.Equal(3, TeamLevelManager.teamLevel);
-        Assert.Equal("3", GameObject.Find("TeamLevelText").GetComponent<Text>().text);
+        Assert.Equal(2, TeamLevelManager.teamLevel);
+        Assert.Equal("2", GameObject.Find("TeamLevelText").GetComponent<Text>().text);
         Assert.Equal(4 * 70 + 4, CombatPowerManager.GetCombatPower());
         Assert.Equal(284L, MyGameCenter.FightingCapacity);
         Assert.Equal("284", group.combatPowerText.text);
 
-        MenuManager.OnPlayerSelector(true);
+        var settings = GameObject.Find("Settings").GetComponent<MyPlayerSettings>();
+        settings.CharacterButton(false);
         Assert.False(group.gameObject.activeSelf);
         for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("level" + i + "Finished", 1);
         group.gameObject.SetActive(true);
-        MenuManager.OnPlayerSelector(true);
+        settings.CharacterButton(false);
         Assert.True(group.loadingIcon.activeSelf);
     }
 }

@@ -50,8 +50,7 @@ public class PetTests
         delete.backGround = delete.gameObject.Image("BackGround");
         delete.group = delete.gameObject.Child("Group");
         var line = scene.Add<PetSelectLine>("SelectLine");
-        ResourceType? notEnough = null;
-        SmallTipsManager._showNotEnough += (type, open) => notEnough = open ? type : (ResourceType?)null;
+        var notEnough = ShopTests.NotEnough(scene);
         scene.SetActive(true);
         Host.Run(0.5f);
         group.OpenButton();
@@ -69,9 +68,9 @@ public class PetTests
         Assert.Equal("Faerie Dragon", slots[0].text_petName.text.Substring(0, 13));
 
         group.GetPetButton();
-        Assert.Equal(ResourceType.Keys, notEnough);
+        Assert.True(notEnough.group.activeSelf && notEnough.resources[(int)ResourceType.Keys].activeSelf);
         Assert.False(group.getPet.activeSelf);
-        SmallTipsManager.OnShowNotEnoughGroup(ResourceType.None, false);
+        notEnough.CloseButton();
 
         PlayerData.SaveSkillStone(10);
         int cost = 1 + PetsManager.GetSlotStar(PetSlotType.PetSlot1) - 1;
@@ -86,7 +85,8 @@ public class PetTests
         Assert.Equal(slots[0].transform.position, line.transform.position);
 
         PetsManager.GetPet(PetsType.FaerieDragon, 1);
-        PetsManager.OnRefreshData();
+        group.CloseButton();
+        group.OpenButton();
         slots[1].DeleteButton();
         Assert.True(delete.group.activeSelf);
         delete.OkButton();

@@ -261,4 +261,37 @@ static class Scenes
         Input.mouseButtons[0] = false;
         from.SendMessage("OnMouseUp");
     }
+
+    /// <summary>The level map: level buttons in a chain (the third a boss), the difficulty panel and its button.</summary>
+    public static (DifficultySelector, List<LevelButton>) LevelMap(this GameObject scene, int count = 3)
+    {
+        var stage = scene.Add<StageManager>("Stage");
+        stage.activateTip = Engine.Prefab("ActivateTip");
+        stage.activateTip.AddComponent<SpriteRenderer>();
+        stage.activateTip.AddComponent<ActivateAni>();
+        stage.bossFire = Engine.Prefab("BossFire");
+        scene.Child("LinesRoot");
+        var buttons = new List<LevelButton>();
+        for (int i = 0; i < count; i++)
+        {
+            var button = stage.gameObject.Image("Level" + i, "LevelLocked").gameObject;
+            button.AddComponent<Button>();
+            var level = button.AddComponent<LevelButton>();
+            level.infos.levelType = i == 2 ? LevelInfos.LevelType.Boss : LevelInfos.LevelType.Normal;
+            if (i > 0) level.lastLevel = buttons[i - 1].gameObject;
+            buttons.Add(level);
+        }
+        scene.Image("DifficultyButton", "Easy");
+        var selector = scene.Add<DifficultySelector>("DifficultySelector");
+        var go = selector.gameObject;
+        selector.group = go.Child("Group");
+        selector.backGround = go.Image("BackGround");
+        selector.teamLevelText = go.Add<Text>("TeamLevel");
+        selector.hardButton1 = go.Add<Button>("Hard1");
+        selector.hardButton2 = go.Add<Button>("Hard2");
+        selector.hardButton3 = go.Add<Button>("Hard3");
+        selector.lock1 = go.Child("Lock1"); selector.lock2 = go.Child("Lock2"); selector.lock3 = go.Child("Lock3");
+        selector.tip1 = go.Child("Tip1"); selector.tip2 = go.Child("Tip2"); selector.tip3 = go.Child("Tip3");
+        return (selector, buttons);
+    }
 }

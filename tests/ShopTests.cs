@@ -17,7 +17,7 @@ public class ShopTests
         return toasts.AddComponent<SmallTipsDisplayer>();
     }
 
-    static NotEnoughGroup NotEnough(GameObject scene)
+    internal static NotEnoughGroup NotEnough(GameObject scene)
     {
         var group = scene.Add<NotEnoughGroup>("NotEnough");
         group.group = group.gameObject.Child("Group");
@@ -28,6 +28,20 @@ public class ShopTests
             group.nameTexts.Add(group.gameObject.Child("Name" + i));
         }
         return group;
+    }
+
+    // The store: its key and coin tabs, packages, extras and purchase effect.
+    static StoreGroup Store(GameObject scene)
+    {
+        var store = scene.Add<StoreGroup>("Store");
+        var go = store.gameObject;
+        foreach (var field in typeof(StoreGroup).GetFields())
+            if (field.FieldType == typeof(Image)) field.SetValue(store, go.Image(field.Name));
+            else if (field.FieldType == typeof(GameObject)) field.SetValue(store, go.Child(field.Name));
+        store.purchaseEffect = go.Add<ParticleSystem>("PurchaseEffect");
+        for (int i = 0; i < 6; i++) store.effectPoses.Add(go.Child("EffectPos" + i));
+        store.packages.Add(go.Child("NewbiePackage"));
+        return store;
     }
 
     [Fact]
@@ -53,6 +67,7 @@ public class ShopTests
         count.gameObject.Add<Text>("Text");
         var toasts = Toasts(scene);
         var notEnough = NotEnough(scene);
+        var store = Store(scene);
         PlayerData.SaveCoins(1000);
         scene.SetActive(true);
         Host.Run(0.5f);
@@ -74,6 +89,11 @@ public class ShopTests
         shop.PotionUpgradeButton();
         Assert.True(notEnough.group.activeSelf);
         Assert.Equal(3, PlayerData.PotionMaximumLevel());
+        notEnough.OkButton();
+        Host.Run(0.5f);
+        Assert.False(notEnough.group.activeSelf);
+        Assert.Equal(Vector3.one, store.transform.localScale);
+        Assert.True(store.keyGroup.activeSelf);
 
         PlayerData.SaveKeys(20);
         shop.PotionUpgradeButton();
@@ -88,29 +108,20 @@ public class ShopTests
     public void AStorePurchaseIsPaidOnlyByItsCallbackAndKeysExchangeForCoins()
     {
         var scene = Host.Scene("Menu");
-        var store = scene.Add<StoreGroup>("Store");
+        var store = Store(scene);
         var go = store.gameObject;
-        foreach (var field in typeof(StoreGroup).GetFields())
-            if (field.FieldType == typeof(Image)) field.SetValue(store, go.Image(field.Name));
-            else if (field.FieldType == typeof(GameObject)) field.SetValue(store, go.Child(field.Name));
-        store.purchaseEffect = go.Add<ParticleSystem>("PurchaseEffect");
-        for (int i = 0; i < 6; i++) store.effectPoses.Add(go.Child("EffectPos" + i));
-        store.packages.Add(go.Child("NewbiePackage"));
         var exchange = go.Add<StoreKeySwitchButton>("KeysToCoins");
         exchange.keys = 30;
         exchange.receive = 3000;
-        var notEnough = NotEnough(scene);
         var toasts = Toasts(scene);
         scene.SetActive(true);
         Host.Run(0.5f);
         Assert.Equal(Vector3.zero, store.transform.localScale);
 
-        SmallTipsManager.OnShowNotEnoughGroup(ResourceType.Keys, true);
-        notEnough.OkButton();
+        store.OpenButton(true);
         Host.Run(0.5f);
         Assert.Equal(Vector3.one, store.transform.localScale);
         Assert.True(store.keyGroup.activeSelf);
-        Assert.False(notEnough.group.activeSelf);
 
         store.KeyButton01();
         store.MoreExpButton();
@@ -155,6 +166,9 @@ public class ShopTests
         hero.playerName = "Warrior";
         hero.localizations.Add(new InfoLocalizations { language = SystemLanguage.Chinese, name = "战士", info = "近战" });
         var toasts = Toasts(scene);
+        var buy = scene.Add<PotionButtons>("HpSmall");
+        buy.countText = buy.gameObject.Add<Text>("Price");
+        PotionManager.SetPotionCount(buy.type, 3, 0);
         var banner = scene.Add<Text>("LevelName");
         banner.gameObject.Image("Line");
         banner.gameObject.AddComponent<LevelNameSwitch>();
@@ -165,7 +179,7 @@ public class ShopTests
         Assert.Equal("Chinese", title.font.name);
         Assert.Equal("战士", hero.playerName);
         Assert.Equal("Chinese", banner.font.name);
-        SmallTipsManager.OnShowSmallTip(SmallTipType.PotionCount);
+        buy.ButtonClick();
         Assert.Equal("现在每种药水最多只可携带3瓶", toasts.transform.Find("PotionCount").GetComponent<Text>().text);
         Host.Run(3.5f);
         Assert.True(toasts.transform.position.y >= 5);

@@ -127,6 +127,7 @@ public class TutorialTests
         button.targetLevel = 5;
         var pointer = scene.Image("Pointer").gameObject.AddComponent<StartLevel1>();
         pointer.levelID = 3;
+        var (_, levels) = scene.LevelMap(4);
         var tip = LevelUpTip(scene);
         Cleared(3);
         scene.SetActive(true);
@@ -134,7 +135,7 @@ public class TutorialTests
         Assert.False(button.gameObject.activeSelf);
         Assert.True(pointer.gameObject.activeSelf);
         Assert.False(tip.gameObject.activeSelf);
-        MenuManager.OnLevelInfo(new LevelInfos { levelID = 3 });
+        levels[3].OnButtonClick();
         Assert.False(pointer.gameObject.activeSelf);
 
         SlashTools.cancelTutorial = true;
@@ -166,6 +167,7 @@ public class TutorialTests
         displayer.nameText = displayer.gameObject.Add<Text>("Name");
         displayer.infoText = displayer.gameObject.Add<Text>("Info");
         displayer.gameObject.SetActive(false);
+        var (_, levels) = scene.LevelMap(1);
         var reward = scene.Image("SwordOfWar").gameObject.AddComponent<LevelRewardTipButton>();
         reward.displayer = displayer;
         var item = Engine.Prefab("SwordOfWar");
@@ -174,7 +176,7 @@ public class TutorialTests
         Engine.AddResource("Equips/SwordOfWar", item);
         scene.SetActive(true);
 
-        MenuManager.OnLevelInfo(new LevelInfos { levelID = 1 });
+        levels[0].OnButtonClick();
         Assert.True(tip.transform.Find("Group").gameObject.activeSelf);
         Assert.False(tip.buttons[0].GetComponent<Button>().enabled);
 
