@@ -114,8 +114,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
@@ -160,7 +158,6 @@ namespace UnityEngine
     {
         /// <summary>What the host registered at that path; a sprite, font or sound that nobody registered is a blank
         /// placeholder named after the path's last part (missing art); a missing prefab is null, as the engine.</summary>
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type type)
