@@ -41,7 +41,8 @@ namespace Spine
     {
         internal string name;
         internal bool loop, ended;
-        internal float delay, time, startAt;
+        internal float time, startAt;
+        internal List<Event> events;
         public override string ToString() { return name; }
     }
 
@@ -73,7 +74,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             Queue(trackIndex).Clear();
-            var entry = new TrackEntry { name = animationName, loop = loop };
+            var entry = NewEntry(animationName, loop);
             SetCurrent(trackIndex, entry);
             return entry;
         }
@@ -81,12 +82,20 @@ namespace Spine
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
             var q = Queue(trackIndex);
-            var entry = new TrackEntry { name = animationName, loop = loop, delay = delay };
+            var entry = NewEntry(animationName, loop);
             var last = q.Count > 0 ? q[q.Count - 1] : GetCurrent(trackIndex);
             if (last == null) { SetCurrent(trackIndex, entry); return entry; }
             entry.startAt = delay > 0 ? delay : Duration + delay;
             q.Add(entry);
             return entry;
+        }
+
+        /// <summary>A new entry with its animation's events, or one named after it.</summary>
+        TrackEntry NewEntry(string animationName, bool loop)
+        {
+            var raised = events.FindAll(e => e.animation == animationName);
+            if (raised.Count == 0) raised.Add(new Event { animation = animationName, name = animationName });
+            return new TrackEntry { name = animationName, loop = loop, events = raised };
         }
 
         public void ClearTrack(int trackIndex)
@@ -121,8 +130,7 @@ namespace Spine
                 if (entry == null) continue;
                 float before = entry.time;
                 entry.time += dt;
-                var raised = events.FindAll(e => e.animation == entry.name);
-                if (raised.Count == 0) raised.Add(new Event { animation = entry.name, name = entry.name });
+                var raised = entry.events;
                 for (int loop = 0; loop * Duration <= entry.time && GetCurrent(track) == entry; loop++)
                 {
                     if (loop > 0 && !entry.loop) break;
