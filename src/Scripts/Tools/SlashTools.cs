@@ -39,9 +39,10 @@ public static class SlashTools
     {
         if (Application.systemLanguage == SystemLanguage.Chinese && !cancelLocalization)
         {
+            Font font = Resources.Load<Font>("Font/" + Application.systemLanguage);
             foreach (Text text in target.GetComponentsInChildren<Text>(true))
             {
-                text.font = Resources.Load<Font>("Font/" + Application.systemLanguage);
+                text.font = font;
             }
         }
     }
