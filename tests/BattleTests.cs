@@ -62,6 +62,62 @@ public class BattleTests
     }
 
     [Fact]
+    public void ALoneHeroFrozenByAnIceSpidersAttackGetsHisTurnBack()
+    {
+        var spider = Scenes.Enemy<Spider>("Spider", 100000, new Vector2(5, 8));
+        spider._type = Spider.type.ice;
+        foreach (var e in new[] { "MoveToTarget", "Attack", "MoveBack" }) spider.GetComponentInChildren<SkeletonAnimation>().events.Add(new Spine.Event { animation = "Attack", name = e });
+        var scene = Scenes.Level(new List<GameObject> { spider.gameObject });
+        Engine.AddResource("FX/Effects/FrozenEffect", Engine.Prefab("FrozenEffect"));
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+        var enemy = GameObject.FindGameObjectWithTag("Enemy").GetComponent<Enemys>();
+        bool frozen = false;
+        Manager.Level._playerTrun += () => frozen |= hero.transform.Find("FrozenEffect");
+
+        Scenes.Drag(hero.gameObject, enemy.transform.position);
+        Host.Run(5);
+        Assert.True(frozen);
+        Assert.True(hero.player.hp < hero.player.hpMax);
+        Assert.Contains(hero.gameObject, GameObject.Find("PlayerManager").GetComponent<PlayerManager>().playerActivates);
+        int hp = enemy.hp;
+        Scenes.Drag(hero.gameObject, enemy.transform.position);
+        Host.Run(1);
+        Assert.True(enemy.hp < hp);
+    }
+
+    [Fact]
+    public void AMagesSkill01SendsAFireballOnEachAttackEventOfItsAnimationAndHurtsTheSlime()
+    {
+        var scene = Scenes.Level(new List<GameObject> { Slime(100000) });
+        scene.SkillBar();
+        var mage = Scenes.Hero<Mage>(null, Characters.Mage);
+        var weapon = mage.gameObject.Child("WeaponEffects");
+        foreach (var effect in new[] { "NormalAttackEffect", "Skill02Effect", "Skill03Effect", "HealEffect" }) weapon.Add<ParticleSystem>(effect);
+        mage.transform.Find("Effects").gameObject.Add<ParticleSystem>("Skill01Effect");
+        mage.smallFireBall = Engine.Prefab("SmallFireBall");
+        var skeleton = mage.GetComponentInChildren<SkeletonAnimation>();
+        skeleton.animations.Add(new Spine.Animation { name = "Skill01", duration = 2 });
+        foreach (var (e, time) in new[] { ("SkillGlow", 0.1f), ("Attack", 0.3f), ("Attack", 0.4f), ("Attack", 0.5f) })
+            skeleton.events.Add(new Spine.Event { animation = "Skill01", name = e, Time = time });
+        Engine.AddResource("Players/Mage", mage.gameObject);
+        PlayerPrefs.SetString("Creator0", "Mage");
+        PlayerPrefs.SetInt("isInitPlayer", 1);
+        PlayerPrefs.SetInt("Magelv", 10);
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player").GetComponent<Players>();
+        var enemy = GameObject.FindGameObjectWithTag("Enemy").GetComponent<Enemys>();
+        hero.player.sp = 100;
+
+        Scenes.Drag(hero.gameObject, new Vector3(-2, 3, 0));
+        Host.Run(3);
+        Assert.Equal(SkillType.Skill01, hero.skillType);
+        Assert.True(enemy.hp < 100000);
+    }
+
+    [Fact]
     public void TheFloorsLastEnemyDropsItsRewardsAndTheNextFloorSpawnsOnThePlayersTurnUntilTheLevelIsWon()
     {
         var scene = Scenes.Level(new List<GameObject> { Slime(1) }, new List<GameObject> { Slime(1), Slime(1) });

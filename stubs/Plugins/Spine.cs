@@ -1,9 +1,12 @@
 // Stand-in for Spine 2.x (spine-unity's SkeletonRenderer/SkeletonAnimation and the runtime types that src/ names).
-// No animation data exists, so each animation plays for a fixed short time: Start when it begins, its events spread
-// evenly across its time, Complete at its end (each loop), End when it is replaced or ends, then the queued
-// AddAnimation. The events of an animation are those that the prefab's builder gave in SkeletonAnimation.events
-// (the skeleton's data), else one Event named after the animation at its middle. AnimationState.ToString() gives
-// the current animations' names, Event.ToString() the event's.
+// The skeleton's data is what the prefab's builder gives in SkeletonAnimation.events and .animations: each event with
+// the animation that holds it and its Time there, each animation with its duration. An animation not given lasts
+// 0.5 s; events without times are spread evenly across it; an animation without events raises one Event named after
+// it at its middle. Start when an animation begins, its events at their times, Complete at its end (each loop);
+// End for the current animation each time SetAnimation or a queued AddAnimation replaces it (also from inside its
+// own End), and when a non-looping animation ends with nothing queued, which leaves its track empty. During End the
+// replaced animation is still the current one. AnimationState.ToString() gives the current animations' names,
+// Event.ToString() the event's.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,14 +20,23 @@ namespace Spine
     public class BoundingBoxAttachment { }
     public class AtlasPage { }
 
-    /// <summary>An event of the skeleton's data: the animation that holds it, its name, Int and String.</summary>
+    /// <summary>An event of the skeleton's data: the animation that holds it, its name, Int, String and Time.</summary>
     [System.Serializable]
     public class Event
     {
         public string animation, name;
         public int Int;
         public string String;
+        public float Time;
         public override string ToString() { return name; }
+    }
+
+    /// <summary>An animation of the skeleton's data: its name and duration in seconds.</summary>
+    [System.Serializable]
+    public class Animation
+    {
+        public string name;
+        public float duration;
     }
 
     public class Skeleton
@@ -40,15 +52,16 @@ namespace Spine
     public class TrackEntry
     {
         internal string name;
-        internal bool loop, ended;
-        internal float time, startAt;
+        internal bool loop;
+        internal float time, startAt, duration;
         internal List<Event> events;
+        internal List<float> times;
         public override string ToString() { return name; }
     }
 
     public class AnimationState
     {
-        /// <summary>How long each animation lasts, in seconds (there is no animation data).</summary>
+        /// <summary>How long an animation lasts, in seconds, when the skeleton's data gives no duration.</summary>
         public const float Duration = 0.5f;
 
         public delegate void StartEndDelegate(AnimationState state, int trackIndex);
@@ -60,10 +73,11 @@ namespace Spine
         public event CompleteDelegate Complete;
 
         readonly List<Event> events;
+        readonly List<Animation> animations;
         readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
         readonly Dictionary<int, List<TrackEntry>> queue = new Dictionary<int, List<TrackEntry>>();
 
-        internal AnimationState(List<Event> events) { this.events = events; }
+        internal AnimationState(List<Event> events, List<Animation> animations) { this.events = events; this.animations = animations; }
 
         TrackEntry GetCurrent(int trackIndex)
         {
@@ -85,25 +99,30 @@ namespace Spine
             var entry = NewEntry(animationName, loop);
             var last = q.Count > 0 ? q[q.Count - 1] : GetCurrent(trackIndex);
             if (last == null) { SetCurrent(trackIndex, entry); return entry; }
-            entry.startAt = delay > 0 ? delay : Duration + delay;
+            entry.startAt = delay > 0 ? delay : last.duration + delay;
             q.Add(entry);
             return entry;
         }
 
-        /// <summary>A new entry with its animation's events, or one named after it.</summary>
+        /// <summary>A new entry with its animation's duration and events at their times, or one named after it.</summary>
         TrackEntry NewEntry(string animationName, bool loop)
         {
+            var data = animations.Find(a => a.name == animationName);
+            float duration = data != null ? data.duration : Duration;
             var raised = events.FindAll(e => e.animation == animationName);
             if (raised.Count == 0) raised.Add(new Event { animation = animationName, name = animationName });
-            return new TrackEntry { name = animationName, loop = loop, events = raised };
+            bool timed = raised.Exists(e => e.Time > 0);
+            var times = raised.Select((e, i) => timed ? e.Time : duration * (i + 1) / (raised.Count + 1)).ToList();
+            return new TrackEntry { name = animationName, loop = loop, duration = duration, events = raised, times = times };
         }
 
         public void ClearTrack(int trackIndex)
         {
             Queue(trackIndex).Clear();
             var old = GetCurrent(trackIndex);
-            if (old != null && !old.ended) { old.ended = true; if (End != null) End(this, trackIndex); }
-            current.Remove(trackIndex);
+            if (old == null) return;
+            if (End != null) End(this, trackIndex);
+            if (GetCurrent(trackIndex) == old) current.Remove(trackIndex);
         }
 
         List<TrackEntry> Queue(int trackIndex)
@@ -115,8 +134,7 @@ namespace Spine
 
         void SetCurrent(int trackIndex, TrackEntry entry)
         {
-            var old = GetCurrent(trackIndex);
-            if (old != null && !old.ended) { old.ended = true; if (End != null) End(this, trackIndex); }
+            if (GetCurrent(trackIndex) != null && End != null) End(this, trackIndex);
             current[trackIndex] = entry;
             if (Start != null) Start(this, trackIndex);
         }
@@ -130,35 +148,28 @@ namespace Spine
                 if (entry == null) continue;
                 float before = entry.time;
                 entry.time += dt;
-                var raised = entry.events;
-                for (int loop = 0; loop * Duration <= entry.time && GetCurrent(track) == entry; loop++)
+                for (int loop = 0; loop * entry.duration <= entry.time && GetCurrent(track) == entry; loop++)
                 {
                     if (loop > 0 && !entry.loop) break;
-                    float end = (loop + 1) * Duration;
-                    for (int i = 0; i < raised.Count && GetCurrent(track) == entry; i++)
+                    float start = loop * entry.duration, end = start + entry.duration;
+                    for (int i = 0; i < entry.events.Count && GetCurrent(track) == entry; i++)
                     {
-                        float at = loop * Duration + Duration * (i + 1) / (raised.Count + 1);
-                        if (before < at && entry.time >= at && Event != null) Event(this, track, raised[i]);
+                        float at = start + entry.times[i];
+                        if (before < at && entry.time >= at && Event != null) Event(this, track, entry.events[i]);
                     }
                     if (GetCurrent(track) != entry) break;
-                    if (before < end && entry.time >= end)
-                    {
-                        if (Complete != null) Complete(this, track, loop + 1);
-                        if (!entry.loop && Queue(track).Count == 0 && !entry.ended && GetCurrent(track) == entry)
-                        {
-                            entry.ended = true;
-                            if (End != null) End(this, track);
-                        }
-                    }
+                    if (before < end && entry.time >= end && Complete != null) Complete(this, track, loop + 1);
                 }
+                if (GetCurrent(track) != entry) continue;
                 var q = Queue(track);
-                if (GetCurrent(track) == entry && q.Count > 0 && entry.time >= q[0].startAt)
+                if (q.Count > 0 && entry.time >= q[0].startAt)
                 {
                     var next = q[0];
                     q.RemoveAt(0);
                     next.time = entry.time - next.startAt;
                     SetCurrent(track, next);
                 }
+                else if (q.Count == 0 && !entry.loop && entry.time >= entry.duration) ClearTrack(track);
             }
         }
 
@@ -181,8 +192,10 @@ public class SkeletonAnimation : SkeletonRenderer
     public float timeScale = 1;
     /// <summary>The events of the skeleton's animations, in order (its data, given by the prefab's builder).</summary>
     public List<Spine.Event> events = new List<Spine.Event>();
+    /// <summary>The skeleton's animations with their durations (its data, given by the prefab's builder).</summary>
+    public List<Spine.Animation> animations = new List<Spine.Animation>();
     [System.NonSerialized] Spine.AnimationState m_state;
-    public Spine.AnimationState state { get { return m_state ?? (m_state = new Spine.AnimationState(events)); } }
+    public Spine.AnimationState state { get { return m_state ?? (m_state = new Spine.AnimationState(events, animations)); } }
 
     void Update() { state.Update(Time.deltaTime * timeScale); }
 }
