@@ -118,6 +118,29 @@ public class BattleTests
     }
 
     [Fact]
+    public void AnOrcChiefWithFullSpSummonsTotemsIntoTheFreePlaces()
+    {
+        var chief = Scenes.Enemy<Orc>("OrcChief", 100000, new Vector2(5, 8));
+        chief._type = Orc.type.boss2;
+        chief.SkillEffect01 = chief.gameObject.Add<ParticleSystem>("SkillEffect01");
+        chief.totem01 = Scenes.Enemy<Slime1>("Totem", 100, new Vector2(1, 2)).gameObject;
+        chief.GetComponentInChildren<SkeletonAnimation>().events.Add(new Spine.Event { animation = "SamaSkill02", name = "SamaSkill02" });
+        var scene = Scenes.Level(new List<GameObject> { chief.gameObject });
+        var manager = scene.transform.Find("EnemyManager").GetComponent<EnemyManager>();
+        foreach (Transform place in manager.transform.Find("Level0")) manager.enemyPos.Add(place);
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player");
+        var enemy = GameObject.FindGameObjectWithTag("Enemy");
+        enemy.GetComponent<Enemys>().sp = 100;
+
+        Scenes.Drag(hero, enemy.transform.position);
+        Host.Run(3);
+        Assert.NotNull(GameObject.Find("Totem(Clone)"));
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Length);
+    }
+
+    [Fact]
     public void TheFloorsLastEnemyDropsItsRewardsAndTheNextFloorSpawnsOnThePlayersTurnUntilTheLevelIsWon()
     {
         var scene = Scenes.Level(new List<GameObject> { Slime(1) }, new List<GameObject> { Slime(1), Slime(1) });

@@ -240,6 +240,12 @@ public class MenuTests
         Host.Run(0.5f);
         Assert.Equal("SmallChest", Sprite(chest.transform));
         Assert.False(chest.GetComponent<Button>().enabled);
+
+        PlayerPrefs.SetInt("level0Finished2", 1);
+        selector.OpenButton();
+        selector.Hard2Button();
+        Host.Run(0.5f);
+        Assert.True(chest.GetComponent<Button>().enabled);
     }
 
     [Fact]

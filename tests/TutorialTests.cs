@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -153,6 +154,31 @@ public class TutorialTests
             Assert.False(cancelled.gameObject.activeSelf);
         }
         finally { SlashTools.cancelTutorial = false; }
+    }
+
+    [Fact]
+    public void TheAutoFightTipLocksTheBattleUntilAutoFightIsSwitchedOn()
+    {
+        var scene = Scenes.Level(new List<GameObject>());
+        var hud = scene.Hud();
+        var tip = scene.Add<AutoAttackTip>("AutoAttackTip");
+        tip.group = tip.gameObject.Child("Group");
+        tip.tipHand = tip.gameObject.Child("TipHand");
+        tip.settingButton = scene.Add<Button>("SettingButton");
+        tip.posionButton = scene.Add<Button>("PotionButton");
+        tip.autoAttackButton = hud.autoFightSwitch;
+        Manager.levelId = 5;
+        scene.SetActive(true);
+        Host.Run(1);
+        var hero = GameObject.FindGameObjectWithTag("Player");
+        Assert.True(tip.group.activeSelf);
+        Assert.False(hero.GetComponent<Collider2D>().enabled || tip.settingButton.enabled);
+
+        hud.autoFightSwitch.isOn = true;
+        hud.OnAutoFightCheck();
+        Assert.False(tip.group.activeSelf);
+        Assert.True(HelpManager.HasFinishedAutoAttackTip());
+        Assert.True(hero.GetComponent<Collider2D>().enabled && tip.settingButton.enabled);
     }
 
     [Fact]

@@ -43,6 +43,7 @@ public class ChestRewardAnimation : MonoBehaviour
     {
         if (isSellEquip)
         {
+            HOTween.Complete(transform);
             HOTween.Kill(transform);
             HOTween.Kill(icon);
             HOTween.Kill(countText);
@@ -71,6 +72,10 @@ public class ChestRewardAnimation : MonoBehaviour
 
     void Handle_openChest(Vector3 pos)
     {
+        HOTween.Complete(transform);
+        HOTween.Kill(transform);
+        HOTween.Kill(icon);
+        HOTween.Kill(countText);
         transform.localScale = Vector3.zero;
         transform.position = pos;
         icon.color = Color.white;

@@ -32,6 +32,7 @@ public class ChestRewardButton : MonoBehaviour {
 
     void Start()
     {
+        chest.color = line.color = Color.white;
         if (PlayerPrefs.GetInt(gameObject.name + Manager.levelInfo.difficultyLevel.ToString()) == 0)
         {
             SlashTools.SetSprite(chest, "SmallChest");
@@ -59,8 +60,8 @@ public class ChestRewardButton : MonoBehaviour {
                     HOTween.Kill(glow);
                     glow.transform.localScale = Vector3.one;
                     HOTween.To(glow, 1, new TweenParms().Prop("localScale", Vector3.one * 1.3f).Loops(-1, LoopType.Yoyo));
-                    GetComponent<Button>().enabled = true;
                 }
+                GetComponent<Button>().enabled = true;
             }
         }
         else

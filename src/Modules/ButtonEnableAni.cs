@@ -24,6 +24,7 @@ public class ButtonEnableAni : MonoBehaviour
                     .Delay(delay));
                 break;
             case type.moveTo:
+                HOTween.Complete(transform);
                 Vector3 tmp = transform.localPosition;
                 transform.localPosition = new Vector3(0, transform.localPosition.y, transform.localPosition.z);
                 HOTween.To(transform, 0.25f, new TweenParms()

@@ -179,7 +179,7 @@ public class EffectManager : MonoBehaviour
         sequence.Insert(2f, HOTween.To(bg, 1f, "color", color));
         sequence.Play();
 
-        Destroy(text.gameObject, 2.5f);
+        Destroy(text.gameObject, 3f);
     }
 
     public void AddBuff(BuffType type, Transform target)

@@ -35,6 +35,8 @@ public class AutoAttackTip : MonoBehaviour
         if (isAuto && !SlashTools.cancelTutorial && !HelpManager.HasFinishedAutoAttackTip())
         {
             autoAttackButton.enabled = false;
+            SwitchPlayerCollider(true);
+            settingButton.enabled = true;
             group.SetActive(false);
             tipHand.SetActive(false);
             HelpManager.FinishAutoAttackTip();

@@ -15,6 +15,7 @@ public class EquipInfoTip : MonoBehaviour
     {
         if (type == MouseType.mouseDown)
         {
+            HOTween.Kill(transform);
             gameObject.SetActive(false);
         }
     }

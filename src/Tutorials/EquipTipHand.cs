@@ -28,6 +28,7 @@ public class EquipTipHand : MonoBehaviour
     {
         if (isDown && !SlashTools.cancelTutorial)
         {
+            HOTween.Kill(transform);
             gameObject.SetActive(false);
         }
     }

@@ -64,7 +64,7 @@ namespace Holoville.HOTween
         class Property { public MemberInfo member; public object from, to; }
 
         internal readonly object target;
-        readonly TweenParms parms;
+        internal readonly TweenParms parms;
         internal readonly float duration;
         readonly List<Property> properties = new List<Property>();
         float elapsed;
@@ -236,6 +236,14 @@ namespace Holoville.HOTween
         public static bool IsTweening(object target) { return tweens.Any(t => !t.paused && !t.complete && t.Involves(target)); }
         public static void Pause(object target) { foreach (var t in tweens.Where(t => t.Involves(target))) t.Pause(); }
         public static void Play(object target) { foreach (var t in tweens.Where(t => t.Involves(target))) t.Play(); }
+
+        /// <summary>Brings the target's tweens that do not loop forever to their end at once, with their callbacks.</summary>
+        public static int Complete(object target)
+        {
+            var done = tweens.OfType<Tweener>().Where(t => t.Involves(target) && t.parms.loops >= 0 && !t.complete).ToList();
+            foreach (var t in done) { t.paused = false; t.Advance(float.MaxValue); }
+            return done.Count;
+        }
 
         /// <summary>Called by the engine's loop every frame.</summary>
         internal static void Update(float dt)

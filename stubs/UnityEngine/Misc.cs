@@ -143,7 +143,7 @@ namespace UnityEngine
 
     public class Sprite : Object { }
     public class Font : Object { }
-    public class AudioClip : Object { }
+    public class AudioClip : Object { public float length; }
 
     public class AudioSource : Behaviour
     {

@@ -39,7 +39,7 @@ public class PetEgg : MonoBehaviour
             HOTween.Kill(transform);
             transform.eulerAngles = Vector3.zero;
             HOTween.Shake(transform, 0.25f, new TweenParms().Prop("eulerAngles", new Vector3(0, 0, Random.Range(-15, 15)))
-                .Prop("position", transform.position + new Vector3(Random.Range(-1,1), Random.Range(-1, 1) ,0)), 0.1f, 0.12f);
+                .Prop("position", transform.position + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f) ,0)), 0.1f, 0.12f);
             tapTimes += 1;
             if (tapTimes >= 1)
             {

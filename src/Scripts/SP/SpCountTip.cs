@@ -16,6 +16,7 @@ public class SpCountTip : MonoBehaviour {
         if(SpTipManager.spCount > 0)
         {
             count.text = SpTipManager.spCount.ToString();
+            transform.localScale = Vector3.one;
         }
 
         else
@@ -33,6 +34,10 @@ public class SpCountTip : MonoBehaviour {
         if (spCount <= 0)
         {
             transform.localScale = Vector3.zero;
+        }
+        else
+        {
+            transform.localScale = Vector3.one;
         }
     }
 

@@ -14,7 +14,7 @@ public static class AudioManager
         source.pitch = pitch;
         source.loop = loop;
         source.Play();
-        Object.Destroy(source.gameObject, loop ? seconds : 1f);
+        Object.Destroy(source.gameObject, loop ? seconds : source.clip.length / pitch);
     }
 
     public static void OnSwitchMenuMusic(string clip, float volume = 1)

@@ -19,6 +19,7 @@ public class PlayerToBattleTip : MonoBehaviour
 		if (isOpen && Manager.TargetLevel == 4 && HelpManager.HasUnlockPlayer == 1)
 		{
 			this.hand.SetActive(true);
+			HOTween.Kill(base.transform);
 			HOTween.To(base.transform, 2f, new TweenParms().Prop("position", this.to.position).Loops(-1, LoopType.Restart));
 			base.Invoke("DisableWarrior", 0.02f);
 		}

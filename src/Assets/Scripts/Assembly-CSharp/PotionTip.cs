@@ -81,6 +81,7 @@ public class PotionTip : MonoBehaviour
 		{
 			this.hand1.SetActive(false);
 			this.hand2.SetActive(true);
+			HOTween.Kill(this.hand2.transform);
 			HOTween.To(this.hand2.transform, 2f, new TweenParms().Prop("position", this.player.transform.position).Loops(-1, LoopType.Restart));
 		}
 	}

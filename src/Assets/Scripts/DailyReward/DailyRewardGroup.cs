@@ -62,7 +62,15 @@ public class DailyRewardGroup : MonoBehaviour
     {
         ServerManager.bmobUnity.Timestamp((TimeStampCallbackData response, BmobException exception) =>
         {
-            if (exception != null) return;
+            if (exception != null)
+            {
+                if (!isStartCall)
+                {
+                    connectMask.SetActive(false);
+                    SmallTipsManager.OnShowSmallTip(SmallTipType.RequireNetWork);
+                }
+                return;
+            }
 
             this.totalSeconds = response.S.Get();
             if (PlayerPrefs.GetInt("DailyID") == 0)

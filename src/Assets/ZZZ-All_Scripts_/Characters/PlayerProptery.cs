@@ -136,11 +136,11 @@ public class PlayerProptery
         while (duration>0) {
             duration -= Time.deltaTime;
             exp += (_exp * Time.deltaTime/targetTime);
-            if (exp >= targetExp)
+            while (exp >= targetExp)
             {
                 LevelUpCallBack();
+                exp -= targetExp;
                 LevelUp();
-                exp = 0;
             }
             yield return null;
         }

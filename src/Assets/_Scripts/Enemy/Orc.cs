@@ -6,7 +6,7 @@ using Spine;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 
-public class Ocr : Enemys {
+public class Orc : Enemys {
 
 	public enum type{
 		warrior1,
@@ -327,7 +327,7 @@ public class Ocr : Enemys {
 			case type.boss2:
 				if(i2){
 					GameObject[] totems = GameObject.FindGameObjectsWithTag("Enemy");
-					if(totems.Length < 4){
+					if(totems.Length >= 4){
 						SamaSkill01();
 					}else{
 						SamaSkill02();

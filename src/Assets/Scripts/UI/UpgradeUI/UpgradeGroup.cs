@@ -351,8 +351,8 @@ public class UpgradeGroup : MonoBehaviour
             addstar = addstar + "\n+" + (equip.propertys.expMult + currentScore * 5).ToString() + tmpText;
             nextstar = nextstar + "\n+" + (equip.propertys.expMult + nextScore * 5).ToString() + tmpText;
         }
-        upgradeInfos.text = nextstar;
-        gearInfos.text = addstar;
+        upgradeInfos.text = nextstar.TrimStart('\n');
+        gearInfos.text = addstar.TrimStart('\n');
 
         if (equip.colorType == EquipColorType.None)
             gearNameText.color = nameColors[0];

@@ -44,6 +44,7 @@ public class BoxAni : MonoBehaviour {
 
     public void ButtonClick()
     {
+        if (HOTween.IsTweening(transform)) return;
         if (!Manager.isOpenBox)
         {
             RotateAni();

@@ -9,6 +9,10 @@ public class CampButtonTip : MonoBehaviour {
         {
             transform.localScale = Vector3.zero;
         }
+        else
+        {
+            transform.localScale = Vector3.one;
+        }
 
         SpTipManager._setSp += Handle_setSp;
 	}
@@ -18,6 +22,10 @@ public class CampButtonTip : MonoBehaviour {
         if(spCount == 0)
         {
             transform.localScale = Vector3.zero;
+        }
+        else
+        {
+            transform.localScale = Vector3.one;
         }
     }
 
