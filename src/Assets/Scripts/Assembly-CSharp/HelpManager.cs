@@ -106,30 +106,30 @@ public static class HelpManager
 	{
 		foreach (GameObject gameObject in buttons)
 		{
-			Button component = gameObject.GetComponent<Button>();
-			if (component)
+			Button button = gameObject.GetComponent<Button>();
+			if (button)
 			{
-				component.enabled = false;
+				button.enabled = false;
 			}
-			Collider2D component2 = gameObject.GetComponent<Collider2D>();
-			if (component2)
+			Collider2D collider2D = gameObject.GetComponent<Collider2D>();
+			if (collider2D)
 			{
-				component2.enabled = false;
+				collider2D.enabled = false;
 			}
-			Toggle component3 = gameObject.GetComponent<Toggle>();
-			if (component3)
+			Toggle toggle = gameObject.GetComponent<Toggle>();
+			if (toggle)
 			{
-				component3.enabled = false;
+				toggle.enabled = false;
 			}
-			ScrollRect component4 = gameObject.GetComponent<ScrollRect>();
-			if (component4)
+			ScrollRect scrollRect = gameObject.GetComponent<ScrollRect>();
+			if (scrollRect)
 			{
-				component4.enabled = false;
+				scrollRect.enabled = false;
 			}
-			Collider component5 = gameObject.GetComponent<Collider>();
-			if (component5)
+			Collider collider = gameObject.GetComponent<Collider>();
+			if (collider)
 			{
-				component5.enabled = false;
+				collider.enabled = false;
 			}
 		}
 	}

@@ -67,7 +67,6 @@ public class LevelUpTip : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		this.buttons[15].GetComponent<Collider2D>().enabled = false;
-		yield break;
 	}
 
 	private void Handle_addStats()

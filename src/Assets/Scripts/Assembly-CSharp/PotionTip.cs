@@ -30,7 +30,6 @@ public class PotionTip : MonoBehaviour
 		this.player = GameObject.FindGameObjectWithTag("Player");
 		this.enemy = GameObject.FindGameObjectWithTag("Enemy");
 		this.enemy.GetComponent<Collider2D>().enabled = false;
-		yield break;
 	}
 
 	private void OnEnable()

@@ -102,10 +102,9 @@ public class SkillStoneTip : MonoBehaviour
 
 	private void DisablePlayer()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		foreach (GameObject gameObject in array)
+		foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
 		{
-			gameObject.GetComponent<Collider2D>().enabled = false;
+			player.GetComponent<Collider2D>().enabled = false;
 		}
 	}
 

@@ -4,15 +4,15 @@ public class TipSwitch : MonoBehaviour
 {
 	private void Awake()
 	{
-		foreach (GameObject gameObject in this.TipGroups)
+		foreach (GameObject group in this.TipGroups)
 		{
-			if (gameObject.name == Application.loadedLevelName)
+			if (group.name == Application.loadedLevelName)
 			{
-				gameObject.SetActive(true);
+				group.SetActive(true);
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				group.SetActive(false);
 			}
 		}
 	}

@@ -137,11 +137,10 @@ public class UnlockPlayerTip : MonoBehaviour
 		}
 	}
 
-	private System.Collections.IEnumerator DisablePlayer()
+	private IEnumerator DisablePlayer()
 	{
 		yield return new WaitForEndOfFrame();
 		this.buttons[15].GetComponent<Collider2D>().enabled = false;
-		yield break;
 	}
 
 	private void OnDisable()
