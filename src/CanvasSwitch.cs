@@ -8,7 +8,7 @@ public class CanvasSwitch : MonoBehaviour
     void Awake()
     {
         myCanvas = this.GetComponent<RectTransform>();      //画板
-        float mathf = (float)Screen.width / (float)Screen.height;
-        myCanvas.sizeDelta = new Vector2(myCanvas.sizeDelta.y * mathf, myCanvas.sizeDelta.y);//自适应
+        float aspect = (float)Screen.width / (float)Screen.height;
+        myCanvas.sizeDelta = new Vector2(myCanvas.sizeDelta.y * aspect, myCanvas.sizeDelta.y);//自适应
     }
 }

@@ -49,7 +49,7 @@ public class RewardTests
         daily.RewardButton();
         Assert.Equal(100, PlayerData.MyCoins);
         Assert.Equal(1, PlayerPrefs.GetInt("DailyID"));
-        Assert.True(DailyRewardManager.HasDailyRewardFinidhed());
+        Assert.True(DailyRewardManager.HasDailyRewardFinished());
         daily.CloseButton();
 
         daily.OpenButton();

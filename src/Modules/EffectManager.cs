@@ -24,7 +24,7 @@ public class EffectManager : MonoBehaviour
         }
     }
 
-    public IEnumerator SpawnAttackEffect(AttackEffectType type, Vector3 fromPos, Vector3 to, Action callBack, bool isLootAt = true)
+    public IEnumerator SpawnAttackEffect(AttackEffectType type, Vector3 fromPos, Vector3 to, Action callBack, bool isLookAt = true)
     {
         string name = type.ToString();
 
@@ -37,7 +37,7 @@ public class EffectManager : MonoBehaviour
             }
             var attackEffect = Instantiate(effect, fromPos, effect.transform.rotation) as GameObject;
 
-            if (isLootAt)
+            if (isLookAt)
             {
                 attackEffect.transform.LookAt(to);
             }
@@ -184,14 +184,14 @@ public class EffectManager : MonoBehaviour
 
     public void AddBuff(BuffType type, Transform target)
     {
-        var boolTransform = target.FindChild("SwitchGroup").FindChild(type.ToString());
+        var buffTransform = target.FindChild("SwitchGroup").FindChild(type.ToString());
 
-        if (boolTransform)
+        if (buffTransform)
         {
-            var time = boolTransform.GetComponent<Buffs>().times;
+            var time = buffTransform.GetComponent<Buffs>().times;
             if (time > 0)
             {
-                boolTransform.GetComponent<Buffs>().times = 3f;
+                buffTransform.GetComponent<Buffs>().times = 3f;
             }
             else
             {

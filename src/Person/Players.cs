@@ -236,7 +236,7 @@ public class Players : MonoBehaviour
         }
         else
         {
-            if (player.HasDodgeWodk())
+            if (player.HasDodgeWork())
             {
                 Dodge(hit);
             }
@@ -254,7 +254,7 @@ public class Players : MonoBehaviour
         effects.SpawnEnemyHurtText(point, hit);
         if (hit.effectType == HitEffectType.groundHitSmall)
         {
-            effects.SpawnHitEffect(hit.effectType, ButtomPos());
+            effects.SpawnHitEffect(hit.effectType, BottomPos());
         }
         if (player.hp > 0)
         {
@@ -276,7 +276,7 @@ public class Players : MonoBehaviour
         effects.SpawnEnemyHurtText(point, hit);
         if (hit.effectType == HitEffectType.groundHitSmall)
         {
-            effects.SpawnHitEffect(hit.effectType, ButtomPos());
+            effects.SpawnHitEffect(hit.effectType, BottomPos());
         }
         else
         {
@@ -334,7 +334,7 @@ public class Players : MonoBehaviour
         if (player.hp > 0)
         {
             AudioManager.OnAudioPlay("IceFrozen");
-            effects.SpawnEffect(EffectsType.FrozenEffect, ButtomPos(), true, gameObject);
+            effects.SpawnEffect(EffectsType.FrozenEffect, BottomPos(), true, gameObject);
             ani.timeScale = 0f;
             isFrozen = true;
             ani.skeleton.R = 0.8f;
@@ -384,7 +384,7 @@ public class Players : MonoBehaviour
         return temp;
     }
     //脚底位置
-    public Vector3 ButtomPos()
+    public Vector3 BottomPos()
     {
         Vector3 temp = new Vector3(transform.position.x, transform.position.y, switchGroup.position.z);
         return temp;
@@ -497,7 +497,7 @@ public class Players : MonoBehaviour
                     {
                         StartCoroutine(player.ExpResult(_exp, 1, () =>
                         {
-                            effects.SpawnEffect(EffectsType.LevelUpGlow, ButtomPos());
+                            effects.SpawnEffect(EffectsType.LevelUpGlow, BottomPos());
                             ani.state.SetAnimation(0, "Victroy", false);
                             ani.state.AddAnimation(0, "Idle", true, 0);
                             Manager.hasPlayerLevelUp = true;

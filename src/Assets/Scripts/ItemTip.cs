@@ -15,8 +15,8 @@ public class ItemTip : MonoBehaviour {
 		transform.localScale = Vector3.one;
 		image.sprite = sprite;
 		
-		Vector3 wordPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		transform.position = wordPos;
+		Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		transform.position = worldPos;
 
 	}
 	//关闭图片

@@ -9,7 +9,7 @@ using Holoville.HOTween.Core;
 public class PotionButtonSwitch : MonoBehaviour {
 	
 	Vector3 startPos;
-	bool isAudoFight;
+	bool isAutoFight;
 	bool isPlayerTrun;
 	Image image;
 	Button thisButton;
@@ -42,7 +42,7 @@ public class PotionButtonSwitch : MonoBehaviour {
 
 	void Handle_autoFight (bool isAuto)
 	{
-		isAudoFight = isAuto;
+		isAutoFight = isAuto;
 		
 		if (isAuto) {
 			HideButton();
@@ -57,7 +57,7 @@ public class PotionButtonSwitch : MonoBehaviour {
 	void Handle_playerTrun ()
 	{
 		
-		if (!isAudoFight && startPos.x!=0) {
+		if (!isAutoFight && startPos.x!=0) {
 			ShowButton ();
 		}
 		isPlayerTrun = true;
@@ -66,7 +66,7 @@ public class PotionButtonSwitch : MonoBehaviour {
 	
 	void Handle_enemyTrun ()
 	{
-		if (!isAudoFight) {
+		if (!isAutoFight) {
 			HideButton ();
 		}
 		isPlayerTrun = false;

@@ -29,7 +29,7 @@ public class PotionPartSwitch : MonoBehaviour {
 	void Handle_openPotionShop (bool open)
 	{
 		if (!open) {
-			HOTween.To (transform, 0.2f, new TweenParms ().Prop ("position", targetPos).Ease(EaseType.EaseInSine).OnStepComplete(ResetPostion));
+			HOTween.To (transform, 0.2f, new TweenParms ().Prop ("position", targetPos).Ease(EaseType.EaseInSine).OnStepComplete(ResetPosition));
 		}
 	}
 
@@ -38,7 +38,7 @@ public class PotionPartSwitch : MonoBehaviour {
 		PotionManager._openPotionShop-= Handle_openPotionShop;
 	}
 
-	void ResetPostion()
+	void ResetPosition()
 	{
 		gameObject.SetActive (false);
 	}

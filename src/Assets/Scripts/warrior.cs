@@ -64,7 +64,7 @@ public class warrior : Players {
 				AudioManager.OnAudioPlay("Slash",1,0.7f);
 				AudioManager.OnAudioPlay("HumanAttack01",0.8f,1.3f);
 				
-				CameraManager.CameraNosie();
+				CameraManager.CameraNoise();
 			}
 			
 			if(e.ToString()=="StartRotate")
@@ -78,7 +78,7 @@ public class warrior : Players {
 			}
 			if(e.ToString()=="SkillGlow")
 			{
-				effects.SpawnEffect(EffectsType.SkillGlow,ButtomPos(),false,null);
+				effects.SpawnEffect(EffectsType.SkillGlow,BottomPos(),false,null);
 			}
 			
 			if(e.ToString()=="Skill01PowerUp")

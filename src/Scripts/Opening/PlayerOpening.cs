@@ -29,7 +29,7 @@ public class PlayerOpening : MonoBehaviour {
     }
 
 
-    IEnumerator Pasue()
+    IEnumerator Pause()
     {
         yield return new WaitForSeconds(1.0f);
         ani.timeScale = 1;
@@ -68,11 +68,11 @@ public class PlayerOpening : MonoBehaviour {
         if (e.ToString() == "Cross")
         {
             effect.Play();
-            CameraManager.CameraNosie();
+            CameraManager.CameraNoise();
             AudioManager.OnAudioPlay("SwordShing", 0.5f, 1.2f, false, 0.0f);
             GetComponent<AudioSource>().Play();
             HOTween.Pause(transform);
-            StartCoroutine(Pasue());
+            StartCoroutine(Pause());
             ani.timeScale = 0;
         }
     }

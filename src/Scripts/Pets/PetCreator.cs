@@ -15,7 +15,7 @@ public class PetCreator : MonoBehaviour
     {
         if (Application.loadedLevelName == "Level")
         {
-            CreatPet();
+            CreatePet();
         }
     }
 
@@ -34,7 +34,7 @@ public class PetCreator : MonoBehaviour
             {
                 Destroy(myPet);
             }
-            CreatPet();
+            CreatePet();
         }
     }
 
@@ -46,7 +46,7 @@ public class PetCreator : MonoBehaviour
             {
                 Destroy(myPet);
             }
-            CreatPet();
+            CreatePet();
         }
     }
 
@@ -66,7 +66,7 @@ public class PetCreator : MonoBehaviour
         PetsManager._openPetGroup -= Handle_openPetGroup;
     }
 
-    private void CreatPet()
+    private void CreatePet()
     {
         if (PetsManager.GetTargetPet() != PetsType.None)
         {

@@ -66,7 +66,7 @@ public class PetEgg : MonoBehaviour
         int petindex = Random.Range(1, pets.Length + 1);
         petType = (PetsType)petindex;
         star = GetTargetStar();
-        GameObject g = (GameObject)Resources.Load<GameObject>("Pets/" + ((PetsType)petindex).ToString());
+        GameObject g = Resources.Load<GameObject>("Pets/" + ((PetsType)petindex).ToString());
         GameObject gv = (GameObject)Instantiate(g);
         Pets p = gv.GetComponent<Pets>();
         p.SetPetStar((PetStarType)star);

@@ -74,11 +74,11 @@ public class PetSlot : MonoBehaviour
                 gv.transform.position = transform.position + new Vector3(0, 0.8f, 0);
                 myPet = gv;
             }
-            PetInfos mystr = myPet.GetComponent<Pets>().petInfos(slotType, PetsManager.GetSlotStar(slotType));
-            text_petName.text = mystr.petName;
+            PetInfos infos = myPet.GetComponent<Pets>().petInfos(slotType, PetsManager.GetSlotStar(slotType));
+            text_petName.text = infos.petName;
             text_petName.color = colors[(int)myPet.GetComponent<Pets>().colorType];
-            text_petInfo.text = mystr.petInfos;
-            text_nextLevel.text = mystr.nextInfos;
+            text_petInfo.text = infos.petInfos;
+            text_nextLevel.text = infos.nextInfos;
             if (PetsManager.GetSlotLevel(slotType) >= myPet.GetComponent<Pets>().levelMax)
             {
                 text_level.text = "LV.Max";

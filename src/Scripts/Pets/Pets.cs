@@ -145,7 +145,7 @@ public class Pets : MonoBehaviour
 
     public void MoveToTarget(float _time)
     {
-        attackTarget = GetAttackTraget();
+        attackTarget = GetAttackTarget();
         //左侧边
         Vector3 pos = new Vector3(attackTarget.GetComponent<Collider2D>().bounds.min.x ,attackTarget.transform.position.y - 0.1f , transform.position.z);
         HOTween.To(transform, _time, new TweenParms().Prop("position", pos).Ease(EaseType.EaseOutSine));
@@ -156,7 +156,7 @@ public class Pets : MonoBehaviour
         HOTween.To(transform, _time, new TweenParms().Prop("position", startPos).Ease(EaseType.EaseOutSine));
     }
 
-    public GameObject GetAttackTraget()
+    public GameObject GetAttackTarget()
     {
         GameObject[] gs = GameObject.FindGameObjectsWithTag("Enemy");
         return gs[Random.Range(0, gs.Length)];

@@ -106,7 +106,7 @@ public class PetsGroup : MonoBehaviour
     {
         if (PetsManager.GetFreePet())
         {
-            if (PetsManager.GetEnmptySlot() == PetSlotType.None)
+            if (PetsManager.GetEmptySlot() == PetSlotType.None)
             {
                 SmallTipsManager.OnShowSmallTip(SmallTipType.NotEnoughPetSlot);
             }

@@ -101,7 +101,7 @@ public class Archer : Players {
 			starGlow.Play();
 			StartCoroutine(StarShineSoundPlay(0.4f));
 
-			effects.SpawnEffect(EffectsType.SkillGlow, ButtomPos(), false);
+			effects.SpawnEffect(EffectsType.SkillGlow, BottomPos(), false);
 
         }
     }
@@ -151,7 +151,7 @@ public class Archer : Players {
     private void Skill03()
     {
         attackTargets = GetEnemys(true);
-		effects.SpawnEffect(EffectsType.SkillGlow,ButtomPos(),false);
+		effects.SpawnEffect(EffectsType.SkillGlow,BottomPos(),false);
         ani.state.SetAnimation(0, "Skill03", false);
         ani.state.AddAnimation(0, "Idle", true, 0f);
 		AudioManager.OnAudioPlay("FireUp",0.6f, 1,true,2);

@@ -47,7 +47,7 @@ public class Assassin : Players {
 					+ new Vector3(GetComponent<Collider2D>().bounds.size.x * 0.5f,0,0);
 			}
 
-			effects.SpawnEffect(EffectsType.SkillGlow,ButtomPos(),false);
+			effects.SpawnEffect(EffectsType.SkillGlow,BottomPos(),false);
 			ZombieAttackSound();
 		}
 
@@ -155,13 +155,13 @@ public class Assassin : Players {
 		    case	SkillType.Skill01:
 			if(potionTimes <= 0){
 			ani.state.SetAnimation(0, "Skill01", false);
-			effects.SpawnEffect(EffectsType.SkillGlow,ButtomPos(),false);
+			effects.SpawnEffect(EffectsType.SkillGlow,BottomPos(),false);
 			}else{
 				if(playerManager.isAutoFight){
 					Attack();
 				}else{
 				ani.state.SetAnimation(0, "Skill01", false);
-				effects.SpawnEffect(EffectsType.SkillGlow,ButtomPos(),false);
+				effects.SpawnEffect(EffectsType.SkillGlow,BottomPos(),false);
 				}
 			}
 				break;

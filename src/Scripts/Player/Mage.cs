@@ -26,7 +26,7 @@ public class Mage : Players {
     public override void HandleEvent(Spine.AnimationState state, int trackIndex, Spine.Event e)
     {
 		if(e.ToString() == "SkillGlow"){
-			effects.SpawnEffect(EffectsType.SkillGlow,ButtomPos(),false);
+			effects.SpawnEffect(EffectsType.SkillGlow,BottomPos(),false);
 		}
 
         if (e.ToString() == "Attack")

@@ -14,11 +14,11 @@ public class SpTipManager : MonoBehaviour {
     }
 
     //加减体力
-   public static void SetSp(int adj , int sdj)
+   public static void SetSp(int add , int cost)
     {
         int sp = spCount;
-        sp += adj;
-        sp -= sdj;
+        sp += add;
+        sp -= cost;
         if(sp <=0)
         {
             sp = 0;

@@ -10,7 +10,7 @@ public class DailyRewardManager : MonoBehaviour
         if (_dailyReward != null) _dailyReward(isOpen);
     }
 
-    public static bool HasDailyRewardFinidhed()
+    public static bool HasDailyRewardFinished()
     {
         if (PlayerPrefs.GetInt("HasDailyRewardFinidhed") == 1) return true;
         else return false;

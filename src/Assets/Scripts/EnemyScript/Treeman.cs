@@ -106,7 +106,7 @@ public class Treeman : Enemys {
 		yield return new WaitForSeconds(0.15f);
 		attackTargets = GetAttackPlayer(false);
 		EnemyAttackAll(2.5f, HitEffectType.slash);
-		CameraManager.CameraNosie();
+		CameraManager.CameraNoise();
 		yield return new WaitForSeconds(0.2f);
 		effect01.Stop();
 	}

@@ -44,7 +44,7 @@ public class Turtle : Enemys {
 			attackTargets = GetAttackPlayer(false);
 			EnemyAttack(GetDanmage(3f, HitEffectType.slash));
 			AudioManager.OnAudioPlay("GroundHit", 1f, 1.2f, false);
-			CameraManager.CameraNosie();
+			CameraManager.CameraNoise();
 		}
 		if(e.ToString() == "IsGround") {
 			AudioManager.OnAudioPlay("BodyDrop", 0.8f, 0.5f, false);

@@ -174,12 +174,12 @@ public class PetsManager : MonoBehaviour
 
 		public static void GetPet (PetsType _petsType, int _star)
 		{
-				PetSlotType slotType = GetEnmptySlot ();
+				PetSlotType slotType = GetEmptySlot ();
 				SetSlotPet (slotType, _petsType);
 				SetSlotStar (slotType, _star);
 		}
 
-		public static PetSlotType GetEnmptySlot ()
+		public static PetSlotType GetEmptySlot ()
 		{
 				if (GetSlotPet (PetSlotType.PetSlot1) == PetsType.None)
 						return PetSlotType.PetSlot1;

@@ -16,7 +16,7 @@ public class LevelInfosManager : MonoBehaviour
     public Image backGround;
     public List<Image> rewardTips;
     public List<Image> enemyTips;
-    RectTransform myTransfrom;
+    RectTransform myTransform;
     public Image levelIcon;
     public GameObject energyTip;
 
@@ -26,7 +26,7 @@ public class LevelInfosManager : MonoBehaviour
         transform.localScale = Vector3.zero;
         DisableGroup();
 
-        myTransfrom = GetComponent<RectTransform>();
+        myTransform = GetComponent<RectTransform>();
     }
 
     private void OnEnable()       
@@ -37,7 +37,7 @@ public class LevelInfosManager : MonoBehaviour
 
     void Handle_levelInfo(LevelInfos info)
     {
-        HOTween.To(myTransfrom, 0.35f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBack));
+        HOTween.To(myTransform, 0.35f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBack));
 
         StartCoroutine(SlashTools.BackGroundSwitch(backGround, 0.5f));
 

@@ -81,17 +81,17 @@ public class PlayerScrollSwitch : MonoBehaviour
             //改变滑动图片的颜色和是否解锁状态
             //初始化颜色数值为1
 
-			float thisFloat = 1.0f;
+			float colorValue = 1.0f;
 
             //根据范围颜色改变为0.5
             if (player.gameObject.name != infos.name)
             {
-                thisFloat = 0.5f;
+                colorValue = 0.5f;
 
                 //重新显示颜色变灰
-                player.ani.skeleton.R = thisFloat;
-                player.ani.skeleton.G = thisFloat;
-                player.ani.skeleton.B = thisFloat;
+                player.ani.skeleton.R = colorValue;
+                player.ani.skeleton.G = colorValue;
+                player.ani.skeleton.B = colorValue;
             }
             else
             {
@@ -103,23 +103,23 @@ public class PlayerScrollSwitch : MonoBehaviour
                 //是否解锁――加载Players的Boolean变量
                 if (player.player.IsUnlock() == false)
                 {
-                    thisFloat = 0.5f;
+                    colorValue = 0.5f;
 
                     lockText.transform.localScale = Vector3.one;
 
                     //重新显示颜色变灰
-                    player.ani.skeleton.R = thisFloat;
-                    player.ani.skeleton.G = thisFloat;
-                    player.ani.skeleton.B = thisFloat;
+                    player.ani.skeleton.R = colorValue;
+                    player.ani.skeleton.G = colorValue;
+                    player.ani.skeleton.B = colorValue;
                 }
                 else
                 {
                     lockText.transform.localScale = Vector3.zero;
 
                     //取消变灰
-                    player.ani.skeleton.R = thisFloat;
-                    player.ani.skeleton.G = thisFloat;
-                    player.ani.skeleton.B = thisFloat;
+                    player.ani.skeleton.R = colorValue;
+                    player.ani.skeleton.G = colorValue;
+                    player.ani.skeleton.B = colorValue;
                 }
             }
         }

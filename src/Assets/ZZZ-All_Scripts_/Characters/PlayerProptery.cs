@@ -151,7 +151,7 @@ public class PlayerProptery
     /// 是否能闪避成功
     /// </summary>
     /// <returns></returns>
-    public bool HasDodgeWodk()
+    public bool HasDodgeWork()
     {
         return Random.Range(0f, 100f) < dodgeRate ? true : false;
     }

@@ -46,7 +46,7 @@ public class BigTreeman : Enemys
                 effects.SpawnEffect(EffectsType.GroundHit, BottomPos());
                 attackTargets = GetAttackPlayer(false);
                 EnemyAttack(GetDanmage(rate, HitEffectType.slash));
-                CameraManager.CameraNosieBig();
+                CameraManager.CameraNoiseBig();
                 AudioManager.OnAudioPlay("GroundHit", 1, 1.5f);
             }
             if (stateName == "Skill02")

@@ -70,9 +70,9 @@ public class EnemyCreartor : MonoBehaviour
             GameObject enemy = floorSet[floor].enemys[i];
             if (enemy)
             {
-                GameObject instans = Instantiate(enemy, rect[i].position, Quaternion.identity) as GameObject;
-                instans.transform.SetParent(rect[i].transform);
-                enemyManager.GetComponent<EnemyManager>().enemys.Add(instans.gameObject);
+                GameObject instance = Instantiate(enemy, rect[i].position, Quaternion.identity) as GameObject;
+                instance.transform.SetParent(rect[i].transform);
+                enemyManager.GetComponent<EnemyManager>().enemys.Add(instance.gameObject);
             }
             if (i == floorEnemyCreartor.floorSet[floor].enemys.Count-1)
             {

@@ -182,7 +182,7 @@ public class EnemyManager : MonoBehaviour
 
     public void SpawnEnemy(GameObject enemy,int id)
     {
-        GameObject instans = Instantiate(enemy, enemyPos[id].position, Quaternion.identity) as GameObject;
-        instans.transform.SetParent(enemyPos[id]);
+        GameObject instance = Instantiate(enemy, enemyPos[id].position, Quaternion.identity) as GameObject;
+        instance.transform.SetParent(enemyPos[id]);
     }
 }

@@ -118,7 +118,7 @@ public class Orc : Enemys {
 			EnemyAttackAll(2.5f,HitEffectType.lightning);
 			for (int i = 0; i < attackTargets.Count; i++) {
 				Players target = attackTargets[i].GetComponent<Players>();
-				effects.SpawnEffect(EffectsType.LightningAttack, target.ButtomPos());
+				effects.SpawnEffect(EffectsType.LightningAttack, target.BottomPos());
 			}
 			SkillEffect01.Stop();
 		}

@@ -53,7 +53,7 @@ public class Murloc : Enemys {
             if(state.ToString() == "King_Skill01, Eye") {
                 skillMult = 3;
 
-                CameraManager.CameraNosie();
+                CameraManager.CameraNoise();
                 effects.SpawnEffect(EffectsType.GroundHit, BottomPos());
             }
 

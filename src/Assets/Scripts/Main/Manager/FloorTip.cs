@@ -24,7 +24,7 @@ public class FloorTip : MonoBehaviour
         count = Manager.levelInfo.floorCount;
         if (count>1)
         {
-            CreatFloors();
+            CreateFloors();
         }
 
     }
@@ -126,7 +126,7 @@ public class FloorTip : MonoBehaviour
 
 
 
-    void CreatFloors()
+    void CreateFloors()
     {
         Vector3 pos = Vector3.zero;
         int a;

@@ -135,14 +135,14 @@ public class BoxAni : MonoBehaviour {
 
     void CoinsReward()
     {
-        GameObject door = Resources.Load<GameObject>("Rewards/Coins");
+        GameObject prefab = Resources.Load<GameObject>("Rewards/Coins");
 
-        GameObject doorr = (GameObject)Instantiate(door, transform.position, Quaternion.identity);
-        doorr.GetComponent<RewardCoins>().rewardCount = Manager.levelInfo.coinsReward;
-        doorr.name = door.name;
-        doorr.transform.SetParent(transform);
-        doorr.transform.eulerAngles = Vector3.zero;
-        doorr.transform.localScale = Vector3.one;
+        GameObject coins = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
+        coins.GetComponent<RewardCoins>().rewardCount = Manager.levelInfo.coinsReward;
+        coins.name = prefab.name;
+        coins.transform.SetParent(transform);
+        coins.transform.eulerAngles = Vector3.zero;
+        coins.transform.localScale = Vector3.one;
     }
     
     void EquipReward()
@@ -190,20 +190,20 @@ public class BoxAni : MonoBehaviour {
 
         for(int j = 0 ; j < 2; j++)
         {
-            GameObject door = (GameObject)Instantiate(equips[i], transform.position, Quaternion.identity);
+            GameObject equip = (GameObject)Instantiate(equips[i], transform.position, Quaternion.identity);
             if (j == 1)
             {
-                door.GetComponent<Equips>().enabled = false;
+                equip.GetComponent<Equips>().enabled = false;
             }
 
-            door.name = equips[i].name;
-            door.transform.SetParent(transform);
-            door.transform.eulerAngles = Vector3.zero;
-            door.transform.localScale = Vector3.one * 1.5f;
+            equip.name = equips[i].name;
+            equip.transform.SetParent(transform);
+            equip.transform.eulerAngles = Vector3.zero;
+            equip.transform.localScale = Vector3.one * 1.5f;
 
             if(j == 1 && Manager.levelInfo.levelType != LevelInfos.LevelType.Arena)
             {
-                SlashTools.SetSprite(door.GetComponent<Image>(), Manager.levelInfo.difficultyLevel.ToString());
+                SlashTools.SetSprite(equip.GetComponent<Image>(), Manager.levelInfo.difficultyLevel.ToString());
             }
         }
         

@@ -21,13 +21,13 @@ public class OrcOpening : MonoBehaviour {
     {
         if(e.ToString() == "Cross")
         {
-            StartCoroutine(Pasue());
+            StartCoroutine(Pause());
             ani.timeScale = 0;
             HOTween.Pause(transform);
         }
     }
 
-    IEnumerator Pasue()
+    IEnumerator Pause()
     {
         yield return new WaitForSeconds(1.0f);
         ani.timeScale = 1;

@@ -15,12 +15,12 @@ public class CameraManager : MonoBehaviour {
         }
     }
 
-    public static void CameraNosie()
+    public static void CameraNoise()
     {
         iTween.ShakePosition(Camera.main.gameObject, new Vector3(0.1f, 0.1f, 0), 0.5f);
     }
     
-    public static void CameraNosieBig()
+    public static void CameraNoiseBig()
     {
         iTween.ShakePosition(Camera.main.gameObject , new Vector3(0.25f , 0.25f , 0) , 0.65f);
     }
