@@ -1,5 +1,5 @@
 // The objects of the game's scenes and prefabs, made as the scenes and the Resources folder hold them,
-// with only what the scripts on each job's path read.
+// with only what the scripts that the tests run read.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
